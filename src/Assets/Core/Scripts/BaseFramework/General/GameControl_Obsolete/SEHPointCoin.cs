@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SEHPointCoin : MonoBehaviour {
+
+	void Update () {
+		
+	}
+
+	void OnTriggerEnter(Collider other) {
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class AniSelfSuckEffectRot : AniSelfSuckRot
+{
+    public override void Init()
+    {
+        base.Init();
+        effectTf = transform.GetChild(0).Find(EffectPath);
+        effectTf.gameObject.SetActive(false);
+    }
+
+    public override void StartAni()
+    {
+        base.StartAni();
+        effectTf.gameObject.SetActive(true);
+    }
+
+    public override void UpdateBehaviour(float deltaTime, Vector3 pos,int state,int section,Vector3 camPos)
+    {
+        base.UpdateBehaviour(deltaTime, pos,state,section,camPos);
+    }
+
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public abstract class SceneSectionLogic
+{
+    protected SectionLogic sLogic;
+
+    protected bool SectionStateFlag;
+
+    protected SceneSectionLogic()
+    {
+    }
+
+    public virtual void Init(int level = 0, int baseData = 0)
+    {
+    }
+
+    public virtual void SectionLogicUpdate(Vector3 pos, int state, Vector3 camPos)
+    {
+        if (!SectionStateFlag) return;
+        sLogic.SectionUpdate(pos, state, camPos);
+    }
+
+    public virtual void ClearSectionLogic()
+    {
+        SectionStateFlag = false;
+        if (sLogic != null)
+        {
+            sLogic.RecycleAll();
+            sLogic.ClearSection();
+        }
+    }
+
+    public virtual void ChangeRPDistance(float minusZ)
+    {
+        sLogic.ChangeRoadPropData(minusZ);
+    }
+
+    public virtual void ClearRoleRoundProps(Vector3 pos, float x)
+    {
+        sLogic.ClearAroundProps(pos, x);
+    }
+
+    public virtual void CreateProps(Vector3 pos, string key)
+    {
+        sLogic.CreateProps(pos, key);
+    }
+
+    public virtual Transform AddProp(string name, string path, Vector3 pos)
+    {
+        return sLogic.AddProp(name, path, pos);
+    }
+
+    public virtual Transform AddBullet(string name, string path, Vector3 pos)
+    {
+        return sLogic.AddBullet(name, path, pos);
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class ActionRole_BaseCollider : BaseCollider
+{
+
+    public override void Init(PropType _pType, int _data = 0, int _baseData = 0, int _propSection = 0)
+    {
+
+        base.Init(_pType, _data, _baseData, _propSection);
+        SetCollider(true);
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.layer == 12)
+        {
+            switch (type)
+            {
+                // 切换角色
+                case PropType.DoubleSidedWall01:
+                    if (SceneSectionManager.Instance.RandomPropFlag)
+                    {
+                        SceneSectionManager.Instance.Prepare_Role();
+                    }
+                    SetCollider(false);
+                    break;
+                case PropType.DoubleSidedWall02:
+                    SceneSectionManager.Instance.Real_Role();
+                    SetCollider(false);
+                    break;
+                default:
+                    break;
+            }
+        }
+    }
+
+    protected override void SetCollider(bool flag)
+    {
+        Transform t = goTf_PParent.GetChild(0).Find("Collider_Role");
+        if (t != null)
+        {
+            t.gameObject.SetActive(flag);
+        }
+    }
+}
