@@ -25,11 +25,6 @@ public class RCLightMap : MonoBehaviour
 }
 
 #region class SEHMapParent,SEHMapChild
-public class SEHLightMapParent
-{
-    public int Key;
-    public List<KeyValuePair<string, SEHLightMapChild>> value;
-}
 public class SEHLightMapChild
 {
     public Vector4 lightmapScaleOffset;

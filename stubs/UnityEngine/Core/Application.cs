@@ -1,0 +1,71 @@
+// Stand-in for the Unity engine (UnityEngine): Application (paths, the loaded scene, the log event) and Screen.
+using System;
+using System.IO;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        // Stand-in only: whether Debug lines are printed to the console.
+        public static bool echoLog = true;
+        internal static void RaiseLog(string text, LogType type) { logMessageReceived?.Invoke(text, "", type); }
+
+        static string s_DataPath;
+        // The game's Assets folder: RCAT_ASSETS_PATH, else src/Assets found above the program or the working folder.
+        public static string dataPath
+        {
+            get
+            {
+                string env = Environment.GetEnvironmentVariable("RCAT_ASSETS_PATH");
+                if (!string.IsNullOrEmpty(env)) return env.TrimEnd('/');
+                if (s_DataPath == null) s_DataPath = FindAssets(AppContext.BaseDirectory) ?? FindAssets(Directory.GetCurrentDirectory()) ?? "Assets";
+                return s_DataPath;
+            }
+        }
+        static string FindAssets(string from)
+        {
+            for (DirectoryInfo d = new DirectoryInfo(from); d != null; d = d.Parent)
+            {
+                string p = Path.Combine(d.FullName, "src", "Assets");
+                if (Directory.Exists(Path.Combine(p, "Resources"))) return p;
+            }
+            return null;
+        }
+        // RCAT_DATA_PATH, else ~/.rcat.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string env = Environment.GetEnvironmentVariable("RCAT_DATA_PATH");
+                string p = !string.IsNullOrEmpty(env) ? env : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".rcat");
+                Directory.CreateDirectory(p);
+                return p;
+            }
+        }
+        public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
+        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
+        [Obsolete] public static string loadedLevelName { get { return SceneManager.s_ActiveScene; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static string version { get { return "1.0"; } }
+        public static int targetFrameRate { get; set; } = 30;
+        public static bool runInBackground { get; set; }
+        public static bool quitRequested { get; private set; }
+        public static void Quit() { quitRequested = true; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 720;
+        public static int height { get; set; } = 1280;
+        public static int sleepTimeout { get; set; }
+    }
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+}
