@@ -23,6 +23,7 @@ public class Host
     // Creates the object the engine would start the game with.
     public void Start()
     {
+        new GameObject("GameInterface").AddComponent<GameInterface>();
     }
 
     public void Frame() { EngineLoop.Step(FrameTime); }

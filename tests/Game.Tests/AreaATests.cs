@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,23 +6,13 @@ public class AreaATests : GameTest
     [Fact]
     public void HidePrefabsHidesItsObjectAfterHideTimeAndNotBefore()
     {
-        string assets = Path.Combine(Path.GetTempPath(), "rcat-assets-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Path.Combine(assets, "Resources", "Effects"));
-        File.WriteAllText(Path.Combine(assets, "Resources", "Effects", "Flash.prefab"), "Flash HidePrefabs HidePrefabs.hideTime=2\n");
-        Environment.SetEnvironmentVariable("RCAT_ASSETS_PATH", assets);
-        try
-        {
-            var flash = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Effects/Flash"));
-            mHost.Wait(1.9f);
-            Assert.True(flash.activeSelf);
-            mHost.Wait(0.2f);
-            Assert.False(flash.activeSelf);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("RCAT_ASSETS_PATH", null);
-            Directory.Delete(assets, true);
-        }
+        UseAssets(new string[0], "Effects/Flash.prefab", "Flash HidePrefabs HidePrefabs.hideTime=2\n");
+        var flash = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Effects/Flash"));
+
+        mHost.Wait(1.9f);
+        Assert.True(flash.activeSelf);
+        mHost.Wait(0.2f);
+        Assert.False(flash.activeSelf);
     }
 
     [Fact]

@@ -10,7 +10,8 @@ public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter mOutput = new StringWriter();
     protected readonly Host mHost;
-    readonly string mDataPath = Path.Combine(Path.GetTempPath(), "rcat-test-" + Guid.NewGuid().ToString("N"));
+    readonly string mDataPath = NewTempDir();
+    string mAssetsPath;
 
     protected GameTest()
     {
@@ -19,10 +20,30 @@ public abstract class GameTest : IDisposable
         mHost = new Host(mOutput);
     }
 
+    static string NewTempDir() { return Path.Combine(Path.GetTempPath(), "rcat-test-" + Guid.NewGuid().ToString("N")); }
+
+    // Reads Resources from a new Assets folder holding copies of the named game resources and the given test views.
+    protected void UseAssets(string[] copied, params string[] pathAndText)
+    {
+        string from = Path.Combine(Application.dataPath, "Resources");
+        mAssetsPath = NewTempDir();
+        foreach (string file in copied) Write(file, File.ReadAllText(Path.Combine(from, file)));
+        for (int i = 0; i < pathAndText.Length; i += 2) Write(pathAndText[i], pathAndText[i + 1]);
+        Environment.SetEnvironmentVariable("RCAT_ASSETS_PATH", mAssetsPath);
+    }
+    void Write(string file, string text)
+    {
+        string path = Path.Combine(mAssetsPath, "Resources", file);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, text);
+    }
+
     public virtual void Dispose()
     {
         EngineLoop.Reset();
         Environment.SetEnvironmentVariable("RCAT_DATA_PATH", null);
-        if (Directory.Exists(mDataPath)) Directory.Delete(mDataPath, true);
+        Environment.SetEnvironmentVariable("RCAT_ASSETS_PATH", null);
+        foreach (string dir in new[] { mDataPath, mAssetsPath })
+            if (dir != null && Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// 游戏状态
+/// </summary>
+public enum EGameState {
+	GSLoading,
+	GSGame,
+	GSMain,
+}
