@@ -11,6 +11,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float depth;
         public int cullingMask = -1;
+        public RenderTexture targetTexture;
 
         public static Camera main
         {

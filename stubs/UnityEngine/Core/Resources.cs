@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Resources.Load from the game's Assets/Resources folder.
-// A view (.prefab, text format in DESIGN.md) becomes a GameObject template that is not in the scene.
+// A view (.prefab, text format in DESIGN.md) becomes a GameObject template that is not in the scene; a .mat file a
+// Material and a .renderTexture file a RenderTexture (blank placeholders).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-        static readonly string[] s_Extensions = { ".prefab", ".txt", ".json", ".xml", ".bytes", ".csv", ".png", ".jpg", ".jpeg", ".tga", ".wav", ".mp3", ".ogg" };
+        static readonly string[] s_Extensions = { ".prefab", ".txt", ".json", ".xml", ".bytes", ".csv", ".png", ".jpg", ".jpeg", ".tga", ".wav", ".mp3", ".ogg", ".mat", ".renderTexture" };
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -45,6 +46,8 @@ namespace UnityEngine
             {
                 case ".prefab": return ViewLoader.Parse(File.ReadAllText(file), file);
                 case ".wav": case ".mp3": case ".ogg": return new AudioClip();
+                case ".mat": return new Material();
+                case ".rendertexture": return new RenderTexture();
                 case ".png": case ".jpg": case ".jpeg": case ".tga":
                     var tex = new Texture2D(1, 1);
                     tex.LoadImage(File.ReadAllBytes(file));

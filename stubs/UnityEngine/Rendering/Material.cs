@@ -1,0 +1,26 @@
+// Stand-in for the Unity engine (UnityEngine): Material and RenderTexture keep the values the game sets; nothing is drawn.
+// Resources.Load gives a Material for a ".mat" file and a RenderTexture for a ".renderTexture" file (blank placeholders).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+        // Replaced, never changed in place, so that a copy made by Instantiate keeps its own values.
+        Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
+
+        internal Material() { }
+        public Texture mainTexture { get; set; }
+
+        public void SetFloat(string name, float value) { m_Floats = new Dictionary<string, float>(m_Floats) { [name] = value }; }
+        public float GetFloat(string name) { return m_Floats.TryGetValue(name, out float v) ? v : 0f; }
+        public void SetVector(string name, Vector4 value) { m_Vectors = new Dictionary<string, Vector4>(m_Vectors) { [name] = value }; }
+        public Vector4 GetVector(string name) { return m_Vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
+    }
+
+    public class RenderTexture : Texture
+    {
+        internal RenderTexture() { }
+    }
+}
