@@ -148,6 +148,7 @@ namespace UnityEngine
                 MoveBodies(bodies);
                 entries = Gather();
             }
+            else s_Contacts.Clear();
             Triggers(entries);
         }
 
@@ -162,7 +163,7 @@ namespace UnityEngine
                 rb.transform.position += rb.velocity * dt;
                 moving.Add(rb);
             }
-            if (moving.Count == 0) return;
+            if (moving.Count == 0) { s_Contacts.Clear(); return; }
             List<Entry> entries = Gather();
             var contacts = new HashSet<long>();
             var hits = new List<KeyValuePair<Collision, Collision>>();
