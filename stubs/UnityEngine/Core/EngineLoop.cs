@@ -71,6 +71,7 @@ namespace UnityEngine
             Time.ResetClock();
             Input.ResetState();
             Resources.ClearCache();
+            Physics.ResetLayers();
             SceneManager.s_ActiveScene = "";
         }
 

@@ -37,6 +37,7 @@ namespace UnityEngine
         internal struct Entry { public Collider c; public Component body; public Vector3 min, max; }
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { s_Ignore[layer1, layer2] = s_Ignore[layer2, layer1] = ignore; }
+        internal static void ResetLayers() { System.Array.Clear(s_Ignore, 0, s_Ignore.Length); }
         internal static bool LayersCollide(int a, int b) { return !s_Ignore[a & 31, b & 31]; }
 
         // ---- queries (triggers are hit too, as Unity's default) ----
