@@ -22,5 +22,6 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         internal RenderTexture() { }
+        public RenderTexture(int width, int height, int depth) { m_Width = width; m_Height = height; }
     }
 }
