@@ -11,6 +11,7 @@ public class GameInterface : MonoBehaviour {
 	void Awake() {
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+		RCPlayerData.Load();
 
 		foreach (SystemBase system in mSystems) {
 			system.Init();
