@@ -1,0 +1,6 @@
+/// <summary>
+/// 数据结构基类
+/// </summary>
+public abstract class AbstractStruct
+{
+}

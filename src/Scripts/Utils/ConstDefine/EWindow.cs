@@ -1,0 +1,5 @@
+// 场景名
+public enum EWindow
+{
+    GameScreen,
+}
