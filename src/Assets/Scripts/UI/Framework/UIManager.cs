@@ -68,4 +68,24 @@ public class UIManager
         mPages.Remove(page.GetType());
         UnityEngine.Object.Destroy(page.gameObject);
     }
+
+    // 提示框: 按钮类型和文字, 确认/取消的回调
+    public void ShowTip(RCTipPanel.VoidDelegate onConfirm, RCTipPanel.VoidDelegate onCancel, EnumDataDef.TipType type, string content)
+    {
+        RCTipPanel tip = CreateAndGetUIPage<RCTipPanel>(new TipData(type, content));
+        tip.OnTipConfirm = onConfirm;
+        tip.OnTipCancel = onCancel;
+        tip.Show();
+    }
+
+    // 礼包: type为1时在游戏中弹出(暂停游戏), 礼包都显示完后回调
+    public void GiftClick(int giftId, Action<bool> action, int type = 0)
+    {
+        GiftClickList(new List<int> { giftId }, action, type);
+    }
+
+    public void GiftClickList(List<int> giftList, Action<bool> action, int type = 0)
+    {
+        CreateAndGetUIPage<RCGiftPanel>().SetGiftList(giftList, action, type);
+    }
 }
