@@ -32,14 +32,17 @@ public class XCOfficialPanel : UIBoxBase
 
     bool mFocus = false;
 
-    [HideInInspector]
-    public string TEST_URL = "http://203.0.113.10:8555/gongzhonghao/link.php";
+    // 公众号服务器地址: 环境变量RCAT_OFFICIAL_SERVER, 默认本机
+    static string OfficialServer { get { return System.Environment.GetEnvironmentVariable("RCAT_OFFICIAL_SERVER") ?? "http://127.0.0.1:8555"; } }
 
     [HideInInspector]
-    public string CODE_URL = "http://203.0.113.10:8555/gongzhonghao/erweima.php";
+    public string TEST_URL = OfficialServer + "/gongzhonghao/link.php";
 
     [HideInInspector]
-    public string CHECK_URL = "http://203.0.113.10:8555/gongzhonghao/check.php";
+    public string CODE_URL = OfficialServer + "/gongzhonghao/erweima.php";
+
+    [HideInInspector]
+    public string CHECK_URL = OfficialServer + "/gongzhonghao/check.php";
 
     protected override void OnCreate()
     {

@@ -1,0 +1,6 @@
+// Http请求结果
+public enum EHttpResultType
+{
+    OK,
+    Error,
+}
