@@ -1,0 +1,6 @@
+public enum SectionState
+{
+    Common = 0,
+    Space = 1,
+    Award = 2
+}
