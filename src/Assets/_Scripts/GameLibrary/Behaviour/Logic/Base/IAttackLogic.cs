@@ -1,0 +1,4 @@
+public interface IAttackLogic
+{
+    void ApplyEffect(AttackLogic attlogic);
+}

@@ -1,0 +1,6 @@
+public class TLogic : UnitLogic
+{
+    public TLogic()
+    {
+    }
+}
