@@ -90,6 +90,9 @@ public class LoadJsonManage {
         InitPropertyInfo<string>(jData, _object, ref item);
         InitPropertyInfo<SEHLightMapParent>(jData, _object, ref item);
         InitPropertyInfo<SEHLightMapData>(jData, _object, ref item);
+        InitPropertyInfo<TextClass>(jData, _object, ref item);
+        InitPropertyInfo<TextClassData>(jData, _object, ref item);
+        InitPropertyInfo<ListUesData>(jData, _object, ref item);
     }
     private static void InitPropertyInfo<T>(JsonData jData, object _object, ref PropertyInfo item) {
         object _ObjAgruments = null;

@@ -1021,8 +1021,8 @@ public static class GameEditorData
     {
         LightMapEditor up = new LightMapEditor();
         int max = GetMaxKey(new List<string>(IDM.Keys));
-        up.ID = "1";
-        up.Data.Light = IDM["1"].Light;
+        up.ID = (max + 1).ToString();
+        up.Data.Light = IDM[max.ToString()].Light;
         IDM.Add(up.ID, up.Data);
     }
 
