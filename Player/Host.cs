@@ -20,10 +20,12 @@ public class Host
         EngineLoop.Reset();
     }
 
-    // Creates the object the engine would start the game with.
-    public void Start()
+    // Creates the object the engine would start the game with; mode "plane" or "shot" starts that mode instead of the menu.
+    public void Start(string mode = null)
     {
         new GameObject("GameInterface").AddComponent<GameInterface>();
+        if (mode == "plane") GameStateManager.Instance.ChangeGS<GSPlane>();
+        else if (mode == "shot") GameStateManager.Instance.ChangeGS<GSShot>();
     }
 
     public void Frame() { EngineLoop.Step(FrameTime); }
