@@ -40,7 +40,7 @@ public class RCMainScene : UIBoxBase
         MonoSingleton<ActivityOnlineCtl>.Instance.pIsGame = false;
     }
 
-    public void Reset()
+    public void Awake()
     {
         Reset3D();
     }

@@ -60,7 +60,7 @@ public class SceneResourceManager : MonoBehaviour
     {
         foreach (var d in ConfigDataT<RCSLGEffectData>.dataMap)
         {
-            for (int i = 0; i < ConfigDataT<RCSLGEffectData>.dataMap[d.Key].effect.Length; i++)
+            for (int i = 0; i < ConfigDataT<RCSLGEffectData>.dataMap[d.Key].effect.Count; i++)
             {
                 // 实例化物体
                 var effect = ConfigDataT<RCSLGEffectData>.dataMap[d.Key].effect[i];

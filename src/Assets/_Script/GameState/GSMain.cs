@@ -1,5 +1,7 @@
+using System.Collections;
+using UnityEngine;
 /// <summary>
-/// 主界面状态: 重新加载游戏场景
+/// 主界面状态: 重新加载游戏场景, 结束于标题界面, 从主界面开始跑酷(不再加载)
 /// </summary>
 public class GSMain : GameState {
 	private const string SCENE_NAME = "GameScreen";
@@ -10,8 +12,38 @@ public class GSMain : GameState {
 
 	public override void JumpGS() {
 		base.JumpGS();
+		SEHCharacterManager.Instance.Release();
+		SEHEffectManage.Instance.Release();
+		Transform tf = UIManager.Instance.pCanvase.transform;
+		for (int i = 0; i < tf.childCount; i++) {
+			UIManager.Instance.DeleteUI(tf.GetChild(i).GetComponent<UIBoxBase>());
+		}
+
 		ParamTable t = new ParamTable();
 		t.SetString(SCENE_TAG, SCENE_NAME);
 		GameSceneManager.Instance.LoadAsyncScene(t);
+	}
+
+	protected override IEnumerator OnPreloadingRes() {
+		yield return new WaitForEndOfFrame();
+		SEHCharacterManager.Instance.AdvanceResLoad();
+		CfgCollectorManager.Instance.UpRoadChain();
+		GameObject manager = new GameObject("SceneSectionManager");
+		manager.AddComponent<SceneSectionManager>();
+		GameSceneManager.Instance.SetTargetProcess(100);
+	}
+
+	// 加载完成, 以及一局结束后(RCUILogic.DisplayUI): 主界面场景和标题界面
+	protected override void OnFinishLoadingScene() {
+		base.OnFinishLoadingScene();
+		SEHAudioManager.Instance.ClearAllAudio();
+		SEHAudioManager.Instance.PlayAudio("background", true, false, AudioType.BgMusic);
+		CreateAndGetUIPage<RCMainScene>().Show();
+		CreateAndGetUIPage<RCStartPanel>().Show();
+	}
+
+	protected override void OnGameStateDestroy() {
+		base.OnGameStateDestroy();
+		SceneSectionManager.Instance.Release();
 	}
 }

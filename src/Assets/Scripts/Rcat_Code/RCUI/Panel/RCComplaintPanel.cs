@@ -1,0 +1,6 @@
+/// <summary>
+/// 投诉界面
+/// </summary>
+public class RCComplaintPanel : RCClosePanel
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 额外赠送界面
+/// </summary>
+public class RCExtraGiftPanel : RCClosePanel
+{
+}
