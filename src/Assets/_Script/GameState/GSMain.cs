@@ -26,7 +26,6 @@ public class GSMain : GameState {
 
 	protected override IEnumerator OnPreloadingRes() {
 		yield return new WaitForEndOfFrame();
-		SEHCharacterManager.Instance.AdvanceResLoad();
 		CfgCollectorManager.Instance.UpRoadChain();
 		GameObject manager = new GameObject("SceneSectionManager");
 		manager.AddComponent<SceneSectionManager>();
