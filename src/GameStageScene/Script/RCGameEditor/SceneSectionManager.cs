@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using ZALTARIOCharacterManager = SEHCharacterManager;
+using ZALTARIOCameraManage = SEHCameraManage;
+using ZALTARIOAudioManager = SEHAudioManager;
 
 public class SceneSectionManager : MonoBehaviour
 {

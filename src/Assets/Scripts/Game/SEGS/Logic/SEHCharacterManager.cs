@@ -52,6 +52,7 @@ public class SEHCharacterManager
     {
         if (mPlayer == null)
         {
+            AdvanceResLoad();
             string playerCharacterID = RCPlayerData.Instance.pInGameModelName.ToString();
             if (playerCharacterID == "1101")
             {

@@ -1,0 +1,8 @@
+public enum EGameBeginStatus
+{
+	Wait,
+	Sneak,
+	Scare,
+	RunAI,
+	MovePlayer,
+}

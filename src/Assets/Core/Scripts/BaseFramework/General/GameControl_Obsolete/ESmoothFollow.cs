@@ -1,0 +1,7 @@
+public enum ESmoothFollow {
+	None,
+	Stop,
+	StopRecover,
+	PullFar,
+	ResetPullFar,
+}

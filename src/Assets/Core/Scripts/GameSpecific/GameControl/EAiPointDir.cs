@@ -1,0 +1,8 @@
+public enum EAiPointDir {
+	Up,
+	Down,
+	L1,
+	L2,
+	R1,
+	R2,
+}

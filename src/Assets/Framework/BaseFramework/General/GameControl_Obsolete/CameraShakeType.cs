@@ -1,0 +1,6 @@
+public enum CameraShakeType {
+	Col,
+	Die,
+	FlySky,
+	SpeedUp,
+}

@@ -1,0 +1,6 @@
+public enum EBlowFlyStatue
+{
+    Jump,
+    Fly,
+    Down,
+}

@@ -1,0 +1,7 @@
+public enum ECannonStatue
+{
+    None,
+    Idle,
+    Jump,
+    End,
+}

@@ -1,0 +1,7 @@
+public enum EDieType
+{
+    Stop,
+    Fly,
+    Water,
+    Magma,
+}

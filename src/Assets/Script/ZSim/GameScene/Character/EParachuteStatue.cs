@@ -1,0 +1,6 @@
+public enum EParachuteStatue
+{
+    Jump,
+    Fly,
+    Down,
+}

@@ -1,0 +1,8 @@
+public enum ERewardStatue
+{
+    None = 0,
+    Jump,
+    Fly,
+    Down,
+    End,
+}

@@ -1,0 +1,8 @@
+public enum ERocketStatue
+{
+    None,
+    Idle,
+    Jump,
+    Down,
+    End,
+}

@@ -1,0 +1,8 @@
+public enum ESuperSprintStatue
+{
+    None,
+    Idle,
+    CountDown,
+    Run,
+    End,
+}

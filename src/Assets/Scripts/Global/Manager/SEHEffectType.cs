@@ -1,0 +1,5 @@
+public enum SEHEffectType
+{
+    UI,
+    Game,
+}
