@@ -24,17 +24,12 @@ public class SEHAudioManager : MonoSingleton<SEHAudioManager>
     // _loop 循环, _replay 正在播放时是否从头播放
     public void PlayAudio(string _name, bool _loop, bool _replay, AudioType _type = AudioType.Sound)
     {
-        if (string.IsNullOrEmpty(_name))
-        {
-            return;
-        }
         AudioSource audio = GetAudio(_name);
         if (_type == AudioType.BgMusic && !m_lstBackground.Contains(_name))
         {
             m_lstBackground.Add(_name);
         }
         audio.loop = _loop;
-        audio.pitch = 1;
         if (_replay || !audio.isPlaying)
         {
             audio.Play();
@@ -43,8 +38,8 @@ public class SEHAudioManager : MonoSingleton<SEHAudioManager>
 
     public void PlayerAudioSoundPitch(string _name, float _pitch)
     {
+        SetAudioPitch(_name, _pitch);
         PlayAudio(_name, false, true);
-        m_DicAudio[_name].pitch = _pitch;
     }
 
     public void SetAudioPitch(string _name, float _pitch)
@@ -55,7 +50,7 @@ public class SEHAudioManager : MonoSingleton<SEHAudioManager>
     public void StopAudio(string _name)
     {
         AudioSource audio;
-        if (!string.IsNullOrEmpty(_name) && m_DicAudio.TryGetValue(_name, out audio))
+        if (m_DicAudio.TryGetValue(_name, out audio))
         {
             audio.Stop();
         }
