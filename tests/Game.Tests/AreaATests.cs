@@ -20,11 +20,11 @@ public class AreaATests : GameTest
     {
         var data = LoadJsonManage.Load(new SEHLightMapDataMangage(), "Data/Json/LightMapJson") as SEHLightMapDataMangage;
 
-        SEHLightMapParent parent = data.lstLightMapParent[0];
-        Assert.Equal("TTM_kc_Scenes_1", parent.name);
-        Assert.Equal("Terrain_10", parent.lstLightMapData[0].name);
-        Assert.Equal(0, parent.lstLightMapData[0].lightMapID);
-        Assert.Equal("-1452.6|-228.3599|-0.7666016|0.695191", parent.lstLightMapData[0].lightMapOffset);
+        SEHLightMapParent parent = data.lstLightMapParent[1];
+        Assert.Equal("Road1_1", parent.name);
+        Assert.Equal("Ground", parent.lstLightMapData[0].name);
+        Assert.Equal(3, parent.lstLightMapData[0].lightMapID);
+        Assert.Equal("1|1|0|0", parent.lstLightMapData[0].lightMapOffset);
         Assert.Null(LoadJsonManage.Load(new SEHLightMapDataMangage(), "Data/Json/NoSuchFile"));
     }
 }

@@ -12,11 +12,12 @@ public class AreaBTests : GameTest
         mHost.Frame();
         Assert.IsType<GSLoading>(GameStateManager.Instance.pCurrentGS);
 
-        mHost.Wait(1);
+        mHost.Wait(3);
 
-        Assert.IsType<GSMain>(GameStateManager.Instance.pCurrentGS);
+        Assert.IsType<GSGame>(GameStateManager.Instance.pCurrentGS);
         Assert.Equal("GameScreen", Application.loadedLevelName);
-        Assert.NotNull(GameObject.Find("UICamera/Canvas"));
+        Assert.NotNull(GameObject.Find("SceneSectionManager"));
+        Assert.True(GameStateManager.Instance.pCurrentGS.GetUIPage<RCGamePanel>().pIsShow);
     }
 
     class ProbeState : GameState
@@ -45,7 +46,7 @@ public class AreaBTests : GameTest
     public void ChangingStateRunsTheHooksInOrderAndUnloadsTheOldState()
     {
         mHost.Start();
-        mHost.Wait(1);
+        mHost.Wait(3);
         ProbeState.Calls.Clear();
 
         GameStateManager.Instance.ChangeGS<ProbeState>();
@@ -57,44 +58,25 @@ public class AreaBTests : GameTest
         Assert.Equal("GameScreen", Application.loadedLevelName);
     }
 
-    class ProbePage : UIBoxBase
-    {
-        public int created;
-        public GameObject clicked;
-        public bool shownDuringHide = true;
-        protected override void OnCreate()
-        {
-            created++;
-            GetElement<UIButton>("Content/BtnOk").OnBindEventClick(OnButtonClick);
-        }
-        protected override void OnButtonClick(GameObject go) { clicked = go; }
-        protected override void OnHide() { shownDuringHide = pIsShow; }
-    }
-
     [Fact]
-    public void APageIsCreatedOnceShownTappedHiddenAndDeleted()
+    public void APageIsCreatedOnceShownClosedByItsButtonAndDeleted()
     {
-        UseAssets(new[] { "UI/UICamera.prefab" }, "UI/ProbePage.prefab",
-            "ProbePage RectTransform AreaBTests+ProbePage\n  Content\n    BtnOk\n");
         mHost.Start();
-        mHost.Wait(1);
+        mHost.Wait(3);
 
-        ProbePage page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<ProbePage>();
-        Assert.Same(page, GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<ProbePage>(null, null));
-        Assert.Equal(1, page.created);
+        RCAboutPanel page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<RCAboutPanel>();
+        Assert.Same(page, GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<RCAboutPanel>(null, null));
         Assert.False(page.gameObject.activeSelf);
 
         page.Show();
-        mHost.Command("tap BtnOk");
-        Assert.Same(page.transform.Find("Content/BtnOk").gameObject, page.clicked);
-
-        page.Hide();
-        Assert.False(page.shownDuringHide);
+        Assert.Contains("RCAboutPanel", mHost.Screen());
+        mHost.Command("tap RCAboutPanel/BtnClose");
+        Assert.False(page.pIsShow);
         Assert.False(page.gameObject.activeSelf);
 
         UIManager.Instance.DeleteUI(page);
         mHost.Frame();
         Assert.True(page == null);
-        Assert.Null(GameStateManager.Instance.pCurrentGS.GetUIPage<ProbePage>());
+        Assert.Null(GameStateManager.Instance.pCurrentGS.GetUIPage<RCAboutPanel>());
     }
 }

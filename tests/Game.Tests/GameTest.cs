@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,8 +18,27 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("RCAT_DATA_PATH", mDataPath);
-        Application.echoLog = false;
+        Application.echoLog = Environment.GetEnvironmentVariable("RCAT_TEST_LOG") == "1";
+        ReloadDomain();
         mHost = new Host(mOutput);
+    }
+
+    // Unity reloads the scripts at each start; so does each test, as far as the game's state goes: every static field that
+    // holds one of the game's or the engine's objects (the singletons) is emptied. Settings and tables are kept.
+    static void ReloadDomain()
+    {
+        Assembly game = typeof(GameInterface).Assembly, engine = typeof(GameObject).Assembly;
+        var types = new HashSet<Type>();
+        foreach (Type t in game.GetTypes())
+        {
+            if (!t.ContainsGenericParameters) types.Add(t);
+            for (Type b = t.BaseType; b != null; b = b.BaseType)
+                if (b.IsGenericType && !b.ContainsGenericParameters && b.Assembly == game) types.Add(b);
+        }
+        foreach (Type t in types)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsInitOnly && !f.FieldType.IsValueType && (f.FieldType.Assembly == game || f.FieldType.Assembly == engine))
+                    f.SetValue(null, null);
     }
 
     static string NewTempDir() { return Path.Combine(Path.GetTempPath(), "rcat-test-" + Guid.NewGuid().ToString("N")); }

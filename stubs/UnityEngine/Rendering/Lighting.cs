@@ -14,5 +14,6 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static bool fog { get; set; }
+        public static Material skybox { get; set; }
     }
 }

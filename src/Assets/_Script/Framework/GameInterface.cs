@@ -13,6 +13,8 @@ public class GameInterface : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 		RCPlayerData.Load();
 
+		mSystems.Add(CfgCollectorManager.Instance);
+		mSystems.Add(TimeManager.Instance);
 		foreach (SystemBase system in mSystems) {
 			system.Init();
 		}
@@ -23,8 +25,11 @@ public class GameInterface : MonoBehaviour {
 		UIManager.Instance.pCanvase = uiRoot.transform.Find("Canvas").GetComponent<Canvas>();
 	}
 
+	// 没有指定其他模式时进入游戏
 	void Start() {
-		GameStateManager.Instance.ChangeGS<GSMain>();
+		if (GameStateManager.Instance.pCurrentGS == null) {
+			GameStateManager.Instance.ChangeGS<GSGame>();
+		}
 	}
 
 	void LateUpdate() {

@@ -32,13 +32,9 @@ public class GSMain : GameState {
 		GameSceneManager.Instance.SetTargetProcess(100);
 	}
 
-	// 加载完成, 以及一局结束后(RCUILogic.DisplayUI): 主界面场景和标题界面
 	protected override void OnFinishLoadingScene() {
 		base.OnFinishLoadingScene();
-		SEHAudioManager.Instance.ClearAllAudio();
-		SEHAudioManager.Instance.PlayAudio("background", true, false, AudioType.BgMusic);
-		CreateAndGetUIPage<RCMainScene>().Show();
-		CreateAndGetUIPage<RCStartPanel>().Show();
+		ShowTitle();
 	}
 
 	protected override void OnGameStateDestroy() {

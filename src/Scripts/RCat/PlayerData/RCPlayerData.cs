@@ -39,6 +39,7 @@ public class RCPlayerData
     private Dictionary<int, RoleHouseBase> mRoleHouseDic = new Dictionary<int, RoleHouseBase>();
     private Dictionary<int, List<int>> mRoleHouseShopDic = new Dictionary<int, List<int>>();
     private Dictionary<int, string> mRoleStatueDateDic = new Dictionary<int, string>();
+    private Dictionary<int, SLGBase> mSLGDic = new Dictionary<int, SLGBase>();
     private int mIsSLGTeach = 0;
     //-------场景解锁和道路-------
     private List<int> mUnlockSceneList = new List<int>();
@@ -425,6 +426,26 @@ public class RCPlayerData
     #endregion
 
     #region 宠物
+    /// <summary>
+    /// 角色的心情数据, 没有时为普通心情
+    /// </summary>
+    public SLGBase GetSLGBase(int roleId)
+    {
+        SLGBase slgBase;
+        if (!mSLGDic.TryGetValue(roleId, out slgBase))
+        {
+            slgBase = new SLGBase(roleId, ESLGMood.Normal, 0);
+            mSLGDic.Add(roleId, slgBase);
+        }
+        return slgBase;
+    }
+
+    public void SetSLGBase(SLGBase slgBase)
+    {
+        mSLGDic[slgBase.pRoleName] = slgBase;
+        Save();
+    }
+
     /// <summary>
     /// 角色心情上次改变的时间
     /// </summary>

@@ -32,11 +32,16 @@ public class UIElement : MonoBehaviour
         OnShow();
     }
 
+    // 没有显示的元素只隐藏, 不调用OnHide
     public virtual void Hide()
     {
+        bool wasShow = mIsShow;
         gameObject.SetActive(false);
         mIsShow = false;
-        OnHide();
+        if (wasShow)
+        {
+            OnHide();
+        }
     }
 
     protected virtual void OnCreate()
