@@ -1,5 +1,5 @@
 // The host's part, which Unity plays for a real build: it starts the game, runs frames at a fixed 1/30 s and carries out
-// commands (wait, tap, swipe, key, screen, scene, quit), writing what it shows as text.
+// commands (wait, tap, swipe, press, release, key, screen, scene, quit), writing what it shows as text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,9 +52,11 @@ public class Host
         string arg = words.Length > 1 ? words[1].Trim() : "";
         switch (words[0])
         {
-            case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "wait": Wait(Num(arg)); break;
             case "tap": if (!Tap(arg)) mOut.WriteLine("no active object " + arg); break;
             case "swipe": if (!Swipe(arg)) mOut.WriteLine("nothing to swipe on"); break;
+            case "press": string[] xy = arg.Split(' '); Hold(new Vector2(Num(xy[0]), Num(xy[1])), true); break;
+            case "release": Hold(Input.mousePosition, false); break;
             case "key": EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Frame(); break;
             case "screen": mOut.Write(Screen()); break;
             case "scene": mOut.Write(Scene()); break;
@@ -109,6 +111,15 @@ public class Host
         Frame();
         return area != null;
     }
+
+    // The pointer held down at (or moved to) a screen point, or let go, for the world's input (Input.GetMouseButton), one frame.
+    public void Hold(Vector2 at, bool pressed)
+    {
+        EngineLoop.SetPointer(at, pressed);
+        Frame();
+    }
+
+    static float Num(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
     static Vector2 Center() { return new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2); }
 
