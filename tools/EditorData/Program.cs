@@ -1,5 +1,6 @@
-// The level editor's data part, on a copy of the Assets folder (it rewrites the copy's Resources/Data/Json):
-//   cp -r src/Assets /tmp/assets && RCAT_ASSETS_PATH=/tmp/assets dotnet run --project tools/EditorData
+// The level editor's data part, on a copy of the level data (it rewrites the copy's Resources/Data/Json):
+//   mkdir -p /tmp/assets/Resources/Data && cp -r src/Assets/Resources/Data/Json /tmp/assets/Resources/Data/
+//   RCAT_ASSETS_PATH=/tmp/assets dotnet run --project tools/EditorData
 // Each table loads, gains an entry (AddJson), saves (SaveJson) and loads back; the lightmap data does so through LoadJsonManage.
 using System;
 using System.Collections.Generic;
@@ -14,6 +15,11 @@ public static class Program
 
     public static int Main()
     {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("RCAT_ASSETS_PATH")))
+        {
+            Console.WriteLine("Set RCAT_ASSETS_PATH to a copy of the Assets folder: this rewrites its level data.");
+            return 1;
+        }
         Table("LevelID", GameEditorData.LoadJson_LevelID, GameEditorData.AddJson, GameEditorData.SaveJson);
         Table("RoadID", () => GameEditorData.LoadJson_RoadID(), GameEditorData.AddJson, d => GameEditorData.SaveJson(d));
         Table("UnitRoad", () => GameEditorData.LoadJson_UnitRoad(), (ref Dictionary<string, UnitInfoDetail> d) => GameEditorData.AddJson(ref d, 0), d => GameEditorData.SaveJson(d));
