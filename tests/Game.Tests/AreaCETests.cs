@@ -73,6 +73,14 @@ public class AreaCETests : GameTest
         return code.sprite;
     }
 
+    class Listener : IPurchase, IOnGetRewardFinish
+    {
+        public string heard = "";
+        public void onFinish() { heard += "finish;"; }
+        public void onPurchaseSuccessed(int type) { heard += "paid " + type + ";"; }
+        public void onPurchaseFailed() { heard += "failed;"; }
+    }
+
     string TipText() { return Showing("RCTipPanel") ? mHost.FindUI("RCTipPanel/Content/BG/Text").GetComponent<Text>().text : null; }
 
     // ---- C: tip ----
@@ -143,11 +151,15 @@ public class AreaCETests : GameTest
         Assert.Equal(1, done);
         Assert.Equal(1f, Time.timeScale);
 
-        // shown again with one item: only that one is listed
-        new ShowRCGetPanel().Init(new Dictionary<int, int> { { 20004, 7 } }, "", "Title");
+        // shown again with one item: only that one is listed; its button closes it at once, telling the listener
+        var listener = new Listener();
+        new ShowRCGetPanel().Init(new Dictionary<int, int> { { 20004, 7 } }, "", "Title", listener);
         mHost.Frame();
         Assert.Contains("\"7\"", mHost.Screen());
         Assert.DoesNotContain("ContextInfo1", mHost.Screen());
+        mHost.Command("tap RCGetPanel/Content/BtnSure");
+        Assert.False(GS.GetUIPage<RCGetPanel>().pIsShow);
+        Assert.Equal("finish;", listener.heard);
     }
 
     // The cat shown in the new-cat page's render view (a model under the RenderIdleUnit's Idle node).
@@ -247,13 +259,6 @@ public class AreaCETests : GameTest
         UIManager.Instance.GiftClick(205, answers.Add);
         mHost.Command("tap RCGiftPanel/Content/BtnClose");
         Assert.Equal(new[] { true, false }, answers);
-    }
-
-    class Listener : IPurchase
-    {
-        public string heard = "";
-        public void onPurchaseSuccessed(int type) { heard += "paid " + type + ";"; }
-        public void onPurchaseFailed() { heard += "failed;"; }
     }
 
     [Fact]
