@@ -59,6 +59,8 @@ public class RCGamePanel : UIBoxBase
         {
             effect.gameObject.SetActive(false);
         }
+        // 没有完成新手引导时, 引导向右滑动
+        RCGuideManager.Instance.DisPlayGuidePanel(1);
     }
 
     void Update()
