@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,6 +13,14 @@ public class AreaFGTests : GameTest
     void Tap(string path) { Assert.True(mHost.Tap(path), "no active " + path); }
     bool Active(string path) { return mHost.FindUI(path) != null; }
     string Text(string path) { return mHost.FindUI(path).GetComponent<Text>().text; }
+    // A shop tab's shown items: name, count and price.
+    string Items(string tab)
+    {
+        var list = new List<string>();
+        foreach (Transform t in mHost.FindUI("Mask/" + tab + "/Viewport/Content").transform)
+            if (t.gameObject.activeSelf) list.Add(t.name + " " + t.Find("Num").GetComponent<Text>().text + " " + t.Find("BtnBuy/Price").GetComponent<Text>().text);
+        return string.Join(", ", list);
+    }
     static bool Plays(string cat, string state) { return GameObject.Find("CJRoleManager/H_" + cat + "(Clone)/" + cat).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state); }
 
     // The player's way to the title: the first run (its swipe guide done or not), then the pause page's Quit.
@@ -201,5 +210,120 @@ public class AreaFGTests : GameTest
         Assert.NotNull(GameObject.Find("SEHGameBeginManage"));
         Assert.Null(GameObject.Find("CJRoleManager"));
         Assert.IsType<GSMain>(GameStateManager.Instance.pCurrentGS);
+    }
+    [Fact]
+    public void ShopTabsListTheirItemsWithPricesAndThePlayersMoney()
+    {
+        Menu(false);
+        Pd.AddAll(20004, 1234);
+        Pd.AddAll(20005, 56);
+        Tap("BtnShop");
+
+        Assert.Equal("56", Text("Money/Diamond/Text"));
+        Assert.Equal("1234", Text("Money/Dou/Text"));
+        Assert.Equal("Item11 20 2元, Item12 60 6元, Item13 120 10元, Item14 300 20元, Item15 680 30元", Items("Diamond"));
+        Assert.True(Active("DiamondBtn/1"));
+        Tap("Top/GoldBtn");
+        Assert.False(Active("Mask/Diamond"));
+        Assert.False(Active("DiamondBtn/1"));
+        Assert.True(Active("GoldBtn/1"));
+        Assert.Equal("Item21 2000 2元, Item22 6000 6元, Item23 12000 10元, Item24 30000 20元, Item25 68000 30元", Items("Gold"));
+        Tap("Top/RoleBtn");
+        Assert.Equal("Item31 1 6元, Item32 1 10元, Item33 1 15元", Items("Role"));
+        Tap("Top/GiftBtn");
+        Assert.Equal("Item41 10000 15元", Items("Gift"));
+    }
+
+    [Fact]
+    public void BuyingGivesNothingUnpaidAndTheItemsWhenPaid()
+    {
+        Menu(false);
+        Tap("BtnShop");
+        Tap("Item12/BtnBuy");
+        Assert.Equal(0, Pd.GetPropNum(20005));
+        Assert.False(IsShown<RCGetPanel>());
+
+        PurchaseManager.TestAnswersPaid = true;
+        try
+        {
+            Tap("Item12/BtnBuy");
+            Assert.Equal(60, Pd.GetPropNum(20005));
+            Assert.Equal("60", Text("Money/Diamond/Text"));
+            Assert.True(IsShown<RCGetPanel>());
+            Tap("RCGetPanel/Content/BtnSure");
+
+            Tap("Top/RoleBtn");
+            Tap("Item31/BtnBuy");
+            Assert.True(Pd.GetRoleUnlock(2101));
+            Assert.Equal(2101, Pd.pInGameModelName);
+            Assert.True(IsShown<RCGetRolePanel>());
+            Assert.True(Active("Item31/Had"));
+            Assert.False(Active("Item31/BtnBuy"));
+        }
+        finally { PurchaseManager.TestAnswersPaid = false; }
+    }
+    [Fact]
+    public void SignInGivesTodaysRewardOnceAndTheNextOnANewDay()
+    {
+        Menu(false);
+        Assert.True(Active("BtnSign/Tag"));
+        Tap("LeftTopBtns/BtnSign");
+        Assert.False(Active("RCSignPanel/BtnClose"));
+        Tap("RCSignPanel/BtnSign");
+        mHost.Wait(0.5f);
+        Assert.Equal(500, Pd.GetPropNum(20004));
+        Assert.Equal(1, Pd.pSignCount);
+        Assert.True(Active("Day1/Had"));
+        Tap("RCGetPanel/Content/BtnSure");
+        Assert.False(IsShown<RCSignPanel>());
+        Assert.False(Active("BtnSign/Tag"));
+
+        Tap("LeftTopBtns/BtnSign");
+        Assert.False(Active("RCSignPanel/BtnSign"));
+        Tap("RCSignPanel/BtnClose");
+        Assert.Equal(500, Pd.GetPropNum(20004));
+        Assert.Equal(1, Pd.pSignCount);
+
+        Pd.pPreSignDate = DateTime.Now.AddDays(-1).ToString();
+        Tap("LeftTopBtns/BtnSign");
+        Tap("RCSignPanel/BtnSign");
+        mHost.Wait(0.5f);
+        Assert.Equal(10, Pd.GetPropNum(20005));
+        Assert.Equal(2, Pd.pSignCount);
+        Assert.True(Active("Day2/Had"));
+    }
+    [Fact]
+    public void AchievementsListRanksOpenDetailsAndPayAReachedRankOnce()
+    {
+        AchieveBase login = Pd.GetAchieveBase(4);
+        login.pAchieveProcess = 2;
+        Pd.SetAchieveBase(login);
+        Pd.pLoginDate = DateTime.Now.AddDays(-1).ToString();
+        Pd.Save();
+        Menu();
+        Tap("RCGiftPanel/Content/BtnClose");
+
+        Tap("BtnAchievement");
+        Assert.True(Active("Achieve/Scroll/Common/Content/Achieve12"));
+        Assert.True(Active("Achieve0/Tag"));
+        Assert.False(Active("Achieve1/Tag"));
+        mHost.Wait(1);
+        Assert.Equal("初级忠实玩家", Text("UIUpIconInfo/BG/Icon/Name"));
+        mHost.Wait(2.5f);
+        Assert.Equal("初级新手上路", Text("UIUpIconInfo/BG/Icon/Name"));
+        mHost.Wait(1.5f);
+        Assert.False(Active("UIUpIconInfo"));
+
+        Tap("Achieve0/BtnClick");
+        Assert.True(Active("UIAchiInfo"));
+        Assert.Equal("1/1", Text("Item0/Slider/Text"));
+        Tap("Item0/BtnGet");
+        Assert.Equal(10, Pd.GetPropNum(20005));
+        Tap("RCGetPanel/Content/BtnSure");
+        Assert.True(Active("Item0/HadImg"));
+        Assert.False(Active("Item0/BtnGet"));
+        Assert.True(Pd.GetAchieveBase(0).GetStatue(0));
+        Tap("UIAchiInfo/BtnClose");
+        Assert.False(Active("Achieve0/Tag"));
     }
 }
