@@ -326,4 +326,100 @@ public class AreaFGTests : GameTest
         Tap("UIAchiInfo/BtnClose");
         Assert.False(Active("Achieve0/Tag"));
     }
+    [Fact]
+    public void HousePartIsBoughtShownOnTheHouseAndKeptAfterARestart()
+    {
+        const string Struct = "CJRoleManager/H_1101(Clone)/Struct/";
+        Menu(false);
+        Tap("BtnHouse");
+        Assert.True(IsShown<RCHousePanel>());
+        Assert.Equal(0, GameObject.Find(Struct).transform.childCount);
+        Tap("ScrollStruct/Content/item2/BtnBuy");
+        Assert.True(IsShown<RCMiniShopPanel>());
+        Assert.Equal("猫币不足", Text("RCMiniShopPanel/Text"));
+        Assert.False(Pd.GetRoleHouseShopUnLock(1101, 2));
+        Tap("RCMiniShopPanel/BtnClose");
+
+        Pd.AddAll(20004, 2500);
+        Tap("ScrollStruct/Content/item2/BtnBuy");
+        Assert.Equal(500, Pd.GetPropNum(20004));
+        Assert.False(IsShown<RCMiniShopPanel>());
+        Tap("ScrollStruct/Content/item2/BtnSelect");
+        Assert.NotNull(GameObject.Find(Struct + "H_1101_Struct2(Clone)"));
+        Tap("RCHousePanel/BtnClose");
+        Assert.True(IsShown<RCMainPanel>());
+
+        RCPlayerData.Load();
+        GameStateManager.Instance.ChangeGS<GSMain>();
+        mHost.Wait(3);
+        Tap("RCStartPanel/BtnStart");
+        mHost.Wait(3.2f);
+        Assert.NotNull(GameObject.Find(Struct + "H_1101_Struct2(Clone)"));
+        Tap("BtnHouse");
+        Assert.True(Active("item2/BtnSelect"));
+        Assert.Equal(500, Pd.GetPropNum(20004));
+    }
+    [Fact]
+    public void PetCareSpendsFiveDiamondsAnActionAndTheRightCareMendsTheMood()
+    {
+        Title(false);
+        Pd.AddAll(20005, 10);
+        Pd.SetSLGBase(new SLGBase(1101, ESLGMood.Hungry, 0));
+        Pd.SetRoleStatueDate(1101);
+        Tap("RCStartPanel/BtnStart");
+        mHost.Wait(3.2f);
+        Tap("BtnSLG");
+        Assert.True(Active("SLGTeach/Content"));
+        Tap("SLGTeach/Content/BtnClose");
+        mHost.Wait(1.1f);
+        Assert.False(Active("SLGTeach"));
+        Tap("SLGPanel/BtnTeach");
+        Assert.True(Active("SLGTeach/Content"));
+        Assert.True(Active("BtnFeed/Effect/Shake"));
+
+        Tap("BtnFeed");
+        Assert.Equal(5, Pd.GetPropNum(20005));
+        mHost.Wait(8);
+        Assert.Equal(ESLGMood.Normal, Pd.GetSLGBase(1101).pMood);
+        Assert.Equal("小橘：心情不错，陪我玩一会儿吧。", Text("SLGUIInfo/TopBG/Text"));
+        Tap("BtnShower");
+        Assert.Equal(0, Pd.GetPropNum(20005));
+        mHost.Wait(6);
+        Tap("BtnPlay");
+        Assert.True(IsShown<RCMiniShopPanel>());
+        Assert.Equal("钻石不足", Text("RCMiniShopPanel/Text"));
+        Assert.Equal(0, Pd.GetPropNum(20005));
+        Assert.Equal(ESLGMood.Normal, Pd.GetSLGBase(1101).pMood);
+    }
+    // Nothing in the menu opens the scene-unlock page (RCUILogic only preloads it): opened here as a caller would, with
+    // SetAction when a scene can be unlocked.
+    [Fact]
+    public void SceneUnlockPageShowsProgressAndGivesItsRewardOnce()
+    {
+        Menu(false);
+        RCTaskPanel page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<RCTaskPanel>();
+        page.Show();
+        Assert.Equal("<color=yellow>累积进行5次游戏(</color><color=red>0/5</color><color=yellow>)</color>", Text("Detail/Task"));
+        Assert.Equal("3", Text("AwardContent/Award0/Num"));
+        mHost.Wait(5);
+        Tap("RCTaskPanel/Content/BtnClose");
+        Assert.Equal(0, Pd.GetPropNum(20005));
+
+        Pd.pGameCount = 5;
+        bool closed = false;
+        Assert.True(Pd.CanUnlockScene(1));
+        page.SetAction(flag => closed = true);
+        page.Show();
+        Assert.Equal("<color=yellow>累积进行5次游戏(</color><color=red>5/5</color><color=yellow>)</color>", Text("Detail/Task"));
+        mHost.Wait(4.5f);
+        Assert.True(Pd.GetUnlockScene(1));
+        Assert.Equal(3, Pd.GetPropNum(20005));
+        Assert.Equal("<color=yellow>完成10个任务(</color><color=red>0/10</color><color=yellow>)</color>", Text("Detail/Task"));
+        Tap("RCGetPanel/Content/BtnSure");
+        mHost.Wait(3);
+        Assert.Equal(3, Pd.GetPropNum(20005));
+        Tap("RCTaskPanel/Content/BtnClose");
+        Assert.True(closed);
+        Assert.False(Pd.CanUnlockScene(1));
+    }
 }
