@@ -7,6 +7,17 @@ using Xunit;
 
 public class AreaFGTests : GameTest
 {
+    // No error or exception may show up on a job's path.
+    readonly List<string> mErrors = new List<string>();
+    public AreaFGTests() { Application.logMessageReceived += OnLog; }
+    void OnLog(string text, string stack, LogType type) { if (type == LogType.Error || type == LogType.Exception) mErrors.Add(text); }
+    public override void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        base.Dispose();
+        Assert.Empty(mErrors);
+    }
+
     static RCPlayerData Pd { get { return RCPlayerData.Instance; } }
     static T Page<T>() where T : UIBoxBase { return GameStateManager.Instance.pCurrentGS.GetUIPage<T>(); }
     static bool IsShown<T>() where T : UIBoxBase { T page = Page<T>(); return page != null && page.pIsShow; }
@@ -421,5 +432,128 @@ public class AreaFGTests : GameTest
         Tap("RCTaskPanel/Content/BtnClose");
         Assert.True(closed);
         Assert.False(Pd.CanUnlockScene(1));
+    }
+    // Rules under the jobs.
+
+    [Fact]
+    public void GuideOnTheMenuWhenTheFirstRunEndsWithoutItsSwipeHoldsSwipesAndGivesItsGiftOnce()
+    {
+        Environment.SetEnvironmentVariable("RCAT_SDK_DropC_Function", "1");
+        try
+        {
+            Menu(false);
+            Assert.True(Active("RCGuidePanel/Section/Main"));
+            Assert.True(RCGuideManager.Instance.pIsInSlideGuide);
+            Assert.Equal(EGuideType.Main, RCGuideManager.Instance.pCurGuideType);
+            mHost.Wait(0.5f);
+            Assert.True(IsShown<RCGiftPanel>());
+            Assert.True(Pd.pIsFirstGuideGift);
+            Tap("RCGiftPanel/Content/BtnClose");
+
+            Tap("BtnRole");
+            Tap("RCRolePanel/BtnClose");
+            mHost.Wait(0.5f);
+            Assert.False(IsShown<RCGiftPanel>());
+            Assert.False(Pd.pIsFinishGuide);
+        }
+        finally { Environment.SetEnvironmentVariable("RCAT_SDK_DropC_Function", null); }
+    }
+
+    [Fact]
+    public void TheMenuActsOnTheCurrentCatsHouseAndModel()
+    {
+        Title();
+        Pd.AddAll(2101, 1);
+        Pd.pInGameModelName = 2101;
+        Pd.SetSLGBase(new SLGBase(2101, ESLGMood.Dirty, 0));
+        Pd.SetRoleStatueDate(2101);
+        Pd.AddAll(20004, 2000);
+        Tap("RCStartPanel/BtnStart");
+        mHost.Wait(3.2f);
+        Assert.True(Plays("2101", "Dirty1"));
+        Assert.False(Plays("1101", "Dirty1"));
+
+        Tap("BtnHouse");
+        Tap("House/BtnRoof");
+        Tap("ScrollRoof/Content/item5/BtnBuy");
+        Assert.True(Pd.GetRoleHouseShopUnLock(2101, 5));
+        Assert.False(Pd.GetRoleHouseShopUnLock(1101, 5));
+        Tap("ScrollRoof/Content/item5/BtnSelect");
+        Assert.NotNull(GameObject.Find("CJRoleManager/H_2101(Clone)/Roof/H_2101_Roof2(Clone)"));
+        Assert.Equal(0, GameObject.Find("CJRoleManager/H_1101(Clone)/Roof").transform.childCount);
+    }
+
+    [Fact]
+    public void SignInRollsOverOnANewDayOrYearAndStartsAgainAfterTheSeventhDay()
+    {
+        Menu(false);
+        Pd.pSignCount = 6;
+        Pd.pPreSignDate = DateTime.Now.AddDays(-1).ToString();
+        Tap("LeftTopBtns/BtnSign");
+        Tap("RCSignPanel/BtnSign");
+        mHost.Wait(0.5f);
+        Assert.Equal(7, Pd.pSignCount);
+        Assert.True(Pd.GetRoleUnlock(2101));
+        Assert.True(IsShown<RCGetRolePanel>());
+        Tap("RCGetRolePanel/Content/BtnSure");
+        Assert.False(IsShown<RCSignPanel>());
+
+        Pd.pPreSignDate = DateTime.Now.AddYears(-1).AddDays(1).ToString();
+        Tap("LeftTopBtns/BtnSign");
+        Assert.Equal(0, Pd.pSignCount);
+        Assert.False(Active("Day7/Had"));
+        Tap("RCSignPanel/BtnSign");
+        mHost.Wait(0.5f);
+        Assert.Equal(1, Pd.pSignCount);
+        Assert.Equal(500, Pd.GetPropNum(20004));
+    }
+
+    [Fact]
+    public void AchievementGridHasARowBackgroundForEachPairOfAchievements()
+    {
+        Menu(false);
+        Tap("BtnAchievement");
+        int rows = 0;
+        foreach (Transform t in mHost.FindUI("Achieve/Scroll/Common/BGContent").transform) if (t.gameObject.activeSelf) rows++;
+        Assert.Equal(13, ConfigDataT<RCAchieveData>.dataMap.Count);
+        Assert.Equal(7, rows);
+    }
+
+    [Fact]
+    public void MoodRulesTheMatchingCareMendsABadMoodAndThreeCaresWhileNormalGiveHappy()
+    {
+        var moods = new HashSet<ESLGMood>();
+        for (int seed = 0; seed < 40; seed++)
+        {
+            UnityEngine.Random.InitState(seed);
+            SLGBase b = new SLGBase(1101, ESLGMood.Hungry, 0);
+            b.RefreshMood();
+            moods.Add(b.pMood);
+        }
+        Assert.Equal(4, moods.Count);
+        Assert.DoesNotContain(ESLGMood.Hungry, moods);
+
+        Title(false);
+        Pd.AddAll(20005, 30);
+        Pd.SetSLGBase(new SLGBase(1101, ESLGMood.Dirty, 0));
+        Pd.SetRoleStatueDate(1101);
+        Tap("RCStartPanel/BtnStart");
+        mHost.Wait(3.2f);
+        Tap("BtnSLG");
+        var steps = new (string button, ESLGMood mood)[]
+        {
+            ("BtnFeed", ESLGMood.Dirty), ("BtnShower", ESLGMood.Normal), ("BtnFeed", ESLGMood.Normal),
+            ("BtnPlay", ESLGMood.Normal), ("BtnShower", ESLGMood.Happy), ("BtnPlay", ESLGMood.Happy),
+        };
+        int diamonds = 30;
+        foreach (var step in steps)
+        {
+            Tap(step.button);
+            Tap("BtnPlay");
+            diamonds -= 5;
+            Assert.Equal(diamonds, Pd.GetPropNum(20005));
+            mHost.Wait(8);
+            Assert.Equal(step.mood, Pd.GetSLGBase(1101).pMood);
+        }
     }
 }
