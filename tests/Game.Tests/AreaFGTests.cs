@@ -69,7 +69,9 @@ public class AreaFGTests : GameTest
         Assert.False(IsShown<RCStartPanel>());
         Assert.Equal(4, Page<RCMainPanel>().pRoleManager.pModelList.Count);
         Assert.Equal(1101, Pd.pInGameModelName);
+        Assert.NotEqual(ESLGMood.Normal, Pd.GetSLGBase(1101).pMood); // a new cat's undated mood is renewed
     }
+
     [Fact]
     public void LeftAndRightSwitchTheCatWrappingAtTheEnds()
     {
@@ -97,6 +99,7 @@ public class AreaFGTests : GameTest
         Tap("RCRolePanel/BtnClose");
         Assert.Equal(1101, Pd.pInGameModelName);
     }
+
     [Fact]
     public void MoodBubbleShowsOverTheCurrentCatAndAReachedAchievementPopsAsATitleTip()
     {
@@ -113,6 +116,7 @@ public class AreaFGTests : GameTest
         mHost.Wait(3);
         Assert.False(Active("UIMainMood/Text"));
     }
+
     [Fact]
     public void ExtraGiftUnlocksOnTheMenuAndEndsAfter24Hours()
     {
@@ -140,6 +144,7 @@ public class AreaFGTests : GameTest
         }
         finally { Environment.SetEnvironmentVariable("RCAT_SDK_ExtraGiftCtl", null); }
     }
+
     [Fact]
     public void FirstGameGuideAsksTheRightSwipeGivesItsGiftAndDoesNotReturn()
     {
@@ -174,6 +179,7 @@ public class AreaFGTests : GameTest
         }
         finally { Environment.SetEnvironmentVariable("RCAT_SDK_DropE_Function", null); }
     }
+
     [Fact]
     public void EachMenuButtonOpensItsPageAndThePageReturnsToTheMenu()
     {
@@ -204,6 +210,7 @@ public class AreaFGTests : GameTest
         Assert.False(Active("BtnActivity"));
         Assert.False(Active("BtnComplaint"));
     }
+
     [Fact]
     public void StartOnTheMenuBeginsARunWithoutLoading()
     {
@@ -222,6 +229,7 @@ public class AreaFGTests : GameTest
         Assert.Null(GameObject.Find("CJRoleManager"));
         Assert.IsType<GSMain>(GameStateManager.Instance.pCurrentGS);
     }
+
     [Fact]
     public void ShopTabsListTheirItemsWithPricesAndThePlayersMoney()
     {
@@ -273,6 +281,7 @@ public class AreaFGTests : GameTest
         }
         finally { PurchaseManager.TestAnswersPaid = false; }
     }
+
     [Fact]
     public void SignInGivesTodaysRewardOnceAndTheNextOnANewDay()
     {
@@ -303,6 +312,7 @@ public class AreaFGTests : GameTest
         Assert.Equal(2, Pd.pSignCount);
         Assert.True(Active("Day2/Had"));
     }
+
     [Fact]
     public void AchievementsListRanksOpenDetailsAndPayAReachedRankOnce()
     {
@@ -337,6 +347,7 @@ public class AreaFGTests : GameTest
         Tap("UIAchiInfo/BtnClose");
         Assert.False(Active("Achieve0/Tag"));
     }
+
     [Fact]
     public void HousePartIsBoughtShownOnTheHouseAndKeptAfterARestart()
     {
@@ -370,6 +381,7 @@ public class AreaFGTests : GameTest
         Assert.True(Active("item2/BtnSelect"));
         Assert.Equal(500, Pd.GetPropNum(20004));
     }
+
     [Fact]
     public void PetCareSpendsFiveDiamondsAnActionAndTheRightCareMendsTheMood()
     {
@@ -402,6 +414,7 @@ public class AreaFGTests : GameTest
         Assert.Equal(0, Pd.GetPropNum(20005));
         Assert.Equal(ESLGMood.Normal, Pd.GetSLGBase(1101).pMood);
     }
+
     // Nothing in the menu opens the scene-unlock page (RCUILogic only preloads it): opened here as a caller would, with
     // SetAction when a scene can be unlocked.
     [Fact]
@@ -433,10 +446,11 @@ public class AreaFGTests : GameTest
         Assert.True(closed);
         Assert.False(Pd.CanUnlockScene(1));
     }
+
     // Rules under the jobs.
 
     [Fact]
-    public void GuideOnTheMenuWhenTheFirstRunEndsWithoutItsSwipeHoldsSwipesAndGivesItsGiftOnce()
+    public void GuideStepOnTheMenuWhenTheFirstRunEndsWithoutItsSwipeGivesItsGiftOnce()
     {
         Environment.SetEnvironmentVariable("RCAT_SDK_DropC_Function", "1");
         try
