@@ -58,8 +58,11 @@ public class AreaKTests : GameTest
         Assert.True(Shown<RCRebornPanel>());
     }
 
+    // A player who has done the first game's guide.
     void StartRun()
     {
+        RCPlayerData.Instance.pIsFinishGuide = true;
+        RCPlayerData.Instance.Save();
         mHost.Start();
         mHost.Wait(3);
     }
