@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,7 @@ public class AreaHIJTests : GameTest
     static Vector3 Pos { get { return Player.transform.position; } }
 
     // Seed 11 gives level 21001|21002|...: an obstacle (left) and a car (right) at z 307, a monster (middle) at 387.
+    // Seed 15 gives level 21001|21003|...: a door at z 207, the random prop (middle) at 647 and the award wall at 707.
     // Seed 3 gives level 21002|21004|...: water (left) and magma (right) at z 367.
     void Run(int seed)
     {
@@ -46,6 +48,18 @@ public class AreaHIJTests : GameTest
             max = Mathf.Max(max, Pos.y);
         }
         return max;
+    }
+
+    // Notes each change of a state at every fixed step.
+    class Sampler : MonoBehaviour
+    {
+        public System.Func<string> State;
+        public readonly List<string> Seen = new List<string>();
+        void FixedUpdate()
+        {
+            string s = State();
+            if (Seen.Count == 0 || Seen[Seen.Count - 1] != s) Seen.Add(s);
+        }
     }
 
     static bool InState(Animator animator, params string[] names)
@@ -131,6 +145,225 @@ public class AreaHIJTests : GameTest
         Assert.Equal(377f, Pos.z, 0);
         mHost.Wait(2);
         Assert.True(Pos.z > 400 && Pos.y > -0.5f && !Logic.IsPlayerDie(), "at " + Pos);
+        Assert.Empty(mErrors);
+    }
+
+    // Nothing on the road offers these (only the walls offer the reward flight, see the wall test): the logic's own calls.
+    [Theory]
+    [InlineData("rocket", "Idle Jump Down End None")]
+    [InlineData("cannon", "Idle Jump End None")]
+    [InlineData("ball", "Idle Run None")]
+    [InlineData("speed", "On Off")]
+    [InlineData("parachute", "Fly Ready None")]
+    [InlineData("shield", "On Off")]
+    [InlineData("magnet", "On Off")]
+    [InlineData("coin", "On Off")]
+    public void EachPowerUpRunsItsStatesToTheEndAndTheRunGoesOn(string powerUp, string states)
+    {
+        Run(3);
+        System.Func<bool> on;
+        System.Func<string> state = null;
+        switch (powerUp)
+        {
+            case "rocket": Logic.CallRocket(); state = () => Logic.pRocketStatue.ToString(); break;
+            case "cannon": Logic.CallCannon(); state = () => Logic.pCannonStatue.ToString(); break;
+            case "ball":
+                Logic.CallSuperSprint();
+                Transform ball = Player.transform.Find("BallProp(Clone)");
+                state = () => !ball.gameObject.activeSelf ? "None" : Logic.isUseBigBoll() ? "Run" : "Idle";
+                break;
+            case "parachute": Logic.CallUseParachute(); state = () => Logic.IsParagliding() ? "Fly" : Logic.IsUsePropFun() ? "Ready" : "None"; break;
+        }
+        switch (powerUp)
+        {
+            case "speed": Logic.CallSpeedUp(); GameObject fx = Player.transform.Find("EScene_01_002").gameObject; on = () => fx.activeSelf; break;
+            case "shield": Logic.AddSkill((int)RoleSkills.Shield); on = () => Logic.pIsShield; break;
+            case "magnet": Logic.AddSkill((int)RoleSkills.Magent); on = () => Logic.pIsMagnet; break;
+            case "coin": Logic.AddSkill((int)RoleSkills.Coin_X2); on = () => Logic.pIsDoubleCoin; break;
+            default: on = null; break;
+        }
+        if (state == null) state = () => on() ? "On" : "Off";
+        Sampler sampler = new GameObject("Sampler").AddComponent<Sampler>();
+        sampler.State = state;
+        string last = states.Substring(states.LastIndexOf(' ') + 1);
+        Assert.True(WaitFor(() => sampler.Seen.Count > 1 && state() == last, 20), string.Join(" ", sampler.Seen));
+        Assert.Equal(states, string.Join(" ", sampler.Seen));
+
+        mHost.Wait(1);
+        float z = Pos.z;
+        mHost.Wait(1);
+        Assert.True(Pos.z - z > 15 && Pos.y < 0.3f && !Logic.IsStopBehavior(), "at " + Pos);
+        Assert.Empty(mErrors);
+    }
+
+    static bool Playing(string sound)
+    {
+        foreach (AudioSource source in SEHAudioManager.Instance.GetComponents<AudioSource>())
+            if (source.clip != null && source.clip.name == sound && source.isPlaying) return true;
+        return false;
+    }
+
+    [Fact]
+    public void TheCameraFollowsAndEffectsAndSoundsAreAskedForByNameAndCleared()
+    {
+        Run(3);
+        Transform camera = SEHCameraManage.Instance.transform;
+        Assert.Equal(Pos.z - 6, camera.position.z, 1);
+        Assert.True(Playing("background1"));
+
+        Swipe("left", 0.5f);
+        Assert.Equal(Pos.z - 6, camera.position.z, 1);
+        Assert.Equal(Pos.x * 0.9f, camera.position.x, 1);
+        Assert.True(Player.transform.Find("Escene_01_028").gameObject.activeSelf);
+        Assert.True(Playing("left_right"));
+
+        Logic.AddSkill((int)RoleSkills.Shield);
+        GameObject shield = Player.transform.Find("20003").gameObject;
+        mHost.Wait(5.2f);
+        Assert.True(shield == null);
+
+        mHost.Command("tap RCGamePanel/BtnPause");
+        mHost.Command("tap BtnQuit");
+        mHost.Wait(4);
+        Assert.False(Playing("left_right") || Playing("background1"));
+        Assert.Empty(mErrors);
+    }
+
+    static int Rows(string file, string key = "\"ID\"")
+    {
+        return Regex.Matches(((TextAsset)Resources.Load("Data/" + file)).text, key).Count;
+    }
+
+    [Fact]
+    public void AtStartEveryTableLoadsWithTheShippedCounts()
+    {
+        mHost.Start();
+        mHost.Wait(3);
+        CfgCollectorManager c = CfgCollectorManager.Instance;
+        Assert.Equal(Rows("XML/SEH/SEHCharacterData", "<row "), ConfigDataT<SEHCharacterData>.dataMap.Count);
+        Assert.Equal(Rows("XML/SEH/SEHCreateRoadData", "<row "), ConfigDataT<SEHCreateRoadData>.dataMap.Count);
+        Assert.Equal(Rows("XML/SEH/SEHSceneData", "<row "), ConfigDataT<SEHSceneData>.dataMap.Count);
+        Assert.Equal(Rows("XML/SEH/SEHRoleData", "<row "), ConfigDataT<SEHRoleData>.dataMap.Count);
+        Assert.Equal(Rows("Json/LightMapJson", "lstLightMapData"), c.pDightMapDataDay.Count);
+        Assert.Equal(Rows("Json/LightMapJson1", "lstLightMapData"), c.pDightMapDataDusk.Count);
+        Assert.Equal(Rows("Json/LightMapJson2", "lstLightMapData"), c.pDightMapDataNight.Count);
+        Assert.Equal(Rows("Json/LevelID"), c.pLevelEditor.Count);
+        Assert.Equal(Rows("Json/RoadID"), c.pRoadIDEditor.Count);
+        Assert.Equal(Rows("Json/RoadID"), c.pRoadChainEditor.Count);
+        Assert.Equal(Rows("Json/UnitRoad"), c.pUnitRoadEditor.Count);
+        Assert.Equal(Rows("Json/UnitPath"), c.pUnitPathEditor.Count);
+        Assert.Equal(Rows("Json/UnitRobot"), c.pUnitRobotEditor.Count);
+        Assert.Equal(Rows("Json/TaskID"), c.pTaskIDEditor.Count);
+        Assert.Equal(Rows("Json/LoadTip"), c.pLoadTipEditor.Count);
+        Assert.Equal(Rows("Json/MainRoad"), c.pMainUnitRoadEditor.Count);
+        Assert.Equal(Rows("Json/BulletStype"), c.pBulletStypeEditor.Count);
+        Assert.Equal(Rows("Json/BulletGroup"), c.pBulletGroupEditor.Count);
+        Assert.Equal(Rows("Json/UnitBullet"), c.pBulletInfoEditor.Count);
+        Assert.Equal(Rows("Json/BulletPath"), c.pBulletPathEditor.Count);
+        Assert.Equal(Rows("Json/RouteGroup"), c.pRouteGroupEditor.Count);
+        Assert.Equal(Rows("Json/UnitRoute"), c.pRouteInfoEditor.Count);
+        Assert.Empty(mErrors);
+    }
+
+    static List<GameObject> Active<T>() where T : Component
+    {
+        var list = new List<GameObject>();
+        foreach (GameObject go in EngineLoop.RootObjects()) if (go.activeSelf && go.GetComponent<T>() != null) list.Add(go);
+        return list;
+    }
+
+    [Fact]
+    public void TheRoadKeepsComingAheadFromTheLevelsGrammarAndIsRecycledBehind()
+    {
+        Run(11);
+        var spawned = new SortedDictionary<float, string>();
+        for (int i = 0; i < 80; i++)
+        {
+            mHost.Wait(0.5f);
+            List<GameObject> roads = Active<RoadBase>();
+            Assert.InRange(roads.Count, 2, 3);
+            float first = float.MaxValue, end = 0;
+            foreach (GameObject road in roads)
+            {
+                first = Mathf.Min(first, road.transform.position.z);
+                end = Mathf.Max(end, road.transform.Find("Point/EndPoint").position.z);
+                spawned[road.transform.position.z] = road.name;
+            }
+            Assert.True(end > Pos.z + 100 && first > Pos.z - 320 - 160, "roads " + first + ".." + end + " at " + Pos.z);
+            Assert.True(Pos.y > -0.1f && !Logic.IsPlayerDie());
+        }
+        Assert.Equal("30012 30001 30002 30003 30004 30005 30006", string.Join(" ", spawned.Values));
+        Assert.Empty(mErrors);
+    }
+
+    static string PlayingClip(Animation animation)
+    {
+        foreach (AnimationState state in animation) if (animation.IsPlaying(state.name)) return state.name;
+        return null;
+    }
+
+    [Fact]
+    public void DoorsPlayTheirStatesAndTheWallsSwitchToTheAwardSectionAndItsSkyAndBack()
+    {
+        Run(15);
+        Animation door = null;
+        foreach (GameObject go in EngineLoop.RootObjects()) if (go.name == "40001" && go.activeSelf) door = go.transform.Find("Door/EffectAnimation").GetComponent<Animation>();
+        var clips = new List<string>();
+        for (int i = 0; i < 10 * 30; i++)
+        {
+            mHost.Frame();
+            string clip = PlayingClip(door);
+            if (clip != null && (clips.Count == 0 || clip != clips[clips.Count - 1])) clips.Add(clip);
+        }
+        Assert.Equal("DoorAction DoorDisappear DoorThirdState", string.Join(" ", clips));
+
+        string sky = RenderSettings.skybox.name;
+        Assert.StartsWith("TTM_Sky_model", sky);
+        Assert.True(WaitFor(() => SceneSectionManager.Instance.pSectionState == SectionState.Award, 50));
+        int distance = Logic.GetRoleDis();
+        Assert.Equal("aw_skybox", RenderSettings.skybox.name);
+        Assert.True(Peak(10) > TheGlobalVariable.SpaceHeight + 20);
+        Assert.True(WaitFor(() => Pos.y < TheGlobalVariable.SpaceHeight + 0.5f, 20));
+        Assert.InRange(Pos.y, TheGlobalVariable.SpaceHeight - 0.1f, TheGlobalVariable.SpaceHeight + 0.5f);
+        Assert.True(Active<RoadBase>().TrueForAll(road => road.name == "30019" || road.transform.position.y == 0));
+
+        Assert.True(WaitFor(() => SceneSectionManager.Instance.pSectionState == SectionState.Common, 30));
+        Assert.Equal(sky, RenderSettings.skybox.name);
+        mHost.Wait(1);
+        Assert.True(Pos.y < 0.3f && !Logic.IsPlayerDie() && Logic.GetRoleDis() > distance + 1350);
+        Assert.Empty(Active<RoadBase>().FindAll(road => road.name == "30019"));
+        Assert.Empty(mErrors);
+    }
+
+    // Runs fast (the logic's FixSpeed) and steps aside from the random prop so that no award flight slows the run.
+    [Fact]
+    public void PastEightThousandTheWorldShiftsBackWithTheRoadAndTheDistanceKeepsCounting()
+    {
+        Run(11);
+        Logic.FixSpeed(200);
+        bool aside = false;
+        GameObject under = null;
+        float roadZ = 0, z = 0;
+        int distance = 0;
+        while (Pos.z >= z)
+        {
+            z = Pos.z;
+            distance = Logic.GetRoleDis();
+            under = Active<RoadBase>().Find(r => r.transform.position.z <= z && r.transform.Find("Point/EndPoint").position.z > z);
+            roadZ = under.transform.position.z;
+            bool prop = false;
+            foreach (GameObject go in EngineLoop.RootObjects())
+                if (go.name == "40015" && go.activeSelf && go.transform.position.z > z - 5 && go.transform.position.z < z + 200) prop = true;
+            if (prop != aside) Assert.True(mHost.Swipe(prop ? "left" : "right"));
+            else mHost.Frame();
+            aside = prop;
+            Assert.True(Time.time < 60 && !Logic.IsPlayerDie(), "at " + Pos);
+        }
+        Assert.InRange(Pos.z, 0, 40);
+        Assert.Equal(roadZ - 8000, under.transform.position.z, 1);
+        Assert.InRange(Logic.GetRoleDis(), distance, distance + 40);
+        mHost.Wait(1);
+        Assert.True(Pos.y > -0.1f && !Logic.IsPlayerDie() && Logic.GetRoleDis() > distance + 150);
         Assert.Empty(mErrors);
     }
 }
