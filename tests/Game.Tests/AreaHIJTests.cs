@@ -19,6 +19,7 @@ public class AreaHIJTests : GameTest
 
     // Seed 11 gives level 21001|21002|...: an obstacle (left) and a car (right) at z 307, a monster (middle) at 387.
     // Seed 15 gives level 21001|21003|...: a door at z 207, the random prop (middle) at 647 and the award wall at 707.
+    // Seed 1 gives level 21004|21003|...: a monster (middle) at z 307.
     // Seed 3 gives level 21002|21004|...: water (left) and magma (right) at z 367.
     void Run(int seed)
     {
@@ -35,7 +36,11 @@ public class AreaHIJTests : GameTest
 
     bool WaitFor(System.Func<bool> done, float seconds)
     {
-        for (int i = 0; i < seconds * 30 && !done(); i++) mHost.Frame();
+        for (int i = 0; i < seconds * 30; i++)
+        {
+            if (done()) return true;
+            mHost.Frame();
+        }
         return done();
     }
 
@@ -364,6 +369,180 @@ public class AreaHIJTests : GameTest
         Assert.InRange(Logic.GetRoleDis(), distance, distance + 40);
         mHost.Wait(1);
         Assert.True(Pos.y > -0.1f && !Logic.IsPlayerDie() && Logic.GetRoleDis() > distance + 150);
+        Assert.Empty(mErrors);
+    }
+
+    static List<SEHCharacter> AIs { get { return SEHCharacterManager.Instance.pLstAIPlayer; } }
+
+    // After the first run: pause, quit to the title, Start, the menu's start button.
+    void StartFromTheMenu()
+    {
+        Run(11);
+        Assert.True(mHost.Tap("RCGamePanel/BtnPause"));
+        Assert.True(mHost.Tap("BtnQuit"));
+        mHost.Wait(4);
+        Assert.True(mHost.Tap("RCStartPanel/BtnStart"));
+        mHost.Wait(3);
+        Assert.True(mHost.Tap("BottomBtns/BtnStart"));
+        Assert.True(WaitFor(() => GameObject.Find("SEHGameBeginManage") != null, 2));
+        mHost.Frame();
+    }
+
+    [Fact]
+    public void StartingFromTheMenuPlaysTheIntroWithTheAIAndTheRunStartsWhenTheStartAnimationEnds()
+    {
+        StartFromTheMenu();
+        Assert.Equal("105", AIs[0].name);
+        Assert.Equal(new Vector3(0, 0.02f, 0), Pos);
+        Assert.Equal(new Vector3(1, 0.02f, -1.6f), AIs[0].transform.position);
+        Assert.True(Logic.IsStopBehavior() && InState(Player.pAnimator, "Start"));
+        Vector3 camera = SEHCameraManage.Instance.pCamera.transform.localPosition;
+        float begin = Time.time;
+        mHost.Wait(1);
+        Assert.True(Vector3.Distance(camera, SEHCameraManage.Instance.pCamera.transform.localPosition) > 1);
+
+        Assert.True(WaitFor(() => !Logic.IsStopBehavior(), 12));
+        Assert.InRange(Time.time - begin, 2.5f, 3.5f);
+        Assert.InRange(Pos.z, 5, 6);
+        Assert.True(WaitFor(() => Pos.z > 20, 2));
+        Assert.True(GameStateManager.Instance.pCurrentGS.GetUIPage<RCGamePanel>().pIsShow);
+        Assert.Single(AIs);
+        Assert.True(WaitFor(() => GameObject.Find("SEHGameBeginManage") == null, 40));
+        Assert.Empty(AIs);
+        Assert.True(Pos.z > 150 && !Logic.IsStopBehavior());
+        Assert.Empty(mErrors);
+    }
+
+    [Fact]
+    public void RoadPointsMakeTheAIChangeLaneJumpAndRoll()
+    {
+        StartFromTheMenu();
+        SEHCharacter ai = AIs[0];
+        BoxCollider front = ai.transform.Find("FrontTrigger").GetComponent<BoxCollider>();
+        var moves = new List<string>();
+        System.Action<string, bool> note = (move, now) => { if (now && !moves.Contains(move)) moves.Add(move); };
+        while (ai.transform.position.z < 100)
+        {
+            mHost.Frame();
+            Vector3 at = ai.transform.position;
+            note("L", at.x < -3.9f);
+            note("Up", at.y > 2);
+            note("R", moves.Contains("L") && at.x > -0.1f);
+            note("Down", front.center.y < -0.5f);
+            Assert.True(Time.time < 30);
+        }
+        Assert.Equal("L Up R Down", string.Join(" ", moves));
+        Assert.True(System.Array.TrueForAll(EngineLoop.RootObjects(), go => !go.name.StartsWith("4001") || go.name == "40010" || !go.activeSelf));
+        Assert.Empty(mErrors);
+    }
+
+    [Fact]
+    public void DuringTheRunTheAIAppearsIsCaughtRunsAwayAndIsRemoved()
+    {
+        Run(3);
+        mHost.Command("key L");
+        SEHCharacter ai = AIs[0];
+        Assert.Equal(Pos.z + 150, ai.transform.position.z, 0);
+        Assert.True(WaitFor(() => Logic.IsBehaviorStatusFight(), 40));
+        Assert.Equal(Pos.x, ai.transform.position.x);
+        Assert.True(InState(Player.pAnimator, "CaughtStart") && InState(ai.pAnimator, "CaughtStart"));
+        Assert.True(Player.pCharacterAloneData.HammerPropPoint.Find("HammerProp(Clone)").gameObject.activeSelf);
+        Assert.True(WaitFor(() => !Logic.IsBehaviorStatusFight(), 5.5f));
+        float caught = Pos.z;
+        Assert.True(WaitFor(() => AIs.Count == 0, 20));
+        Assert.True(ai == null);
+        Assert.True(Pos.z > caught + 100 && !Logic.IsStopBehavior());
+        Assert.Empty(mErrors);
+    }
+
+    [Fact]
+    public void HittingASimpleMonsterKillsItShakesTheCameraAndGivesTheRoadAward()
+    {
+        Run(1);
+        RCGamePanel hud = GameStateManager.Instance.pCurrentGS.GetUIPage<RCGamePanel>();
+        Transform camera = SEHCameraManage.Instance.pCamera.transform;
+        GameObject monster = null;
+        Assert.True(WaitFor(() => (monster = System.Array.Find(EngineLoop.RootObjects(), go => go.name == "40010" && go.activeSelf)) != null, 15));
+        Assert.Null(mHost.FindUI("RCGamePanel/Award"));
+        Assert.True(WaitFor(() => !monster.activeSelf, 15));
+        Assert.NotNull(Player.transform.Find("Escene_01_020"));
+        float shake = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            mHost.Frame();
+            shake = Mathf.Max(shake, Mathf.Abs(camera.localPosition.x));
+        }
+        Assert.True(shake > 0.01f);
+        Assert.NotNull(mHost.FindUI("RCGamePanel/Award"));
+        Assert.Equal(1, hud.pTaskCount);
+        Assert.True(hud.pTaskCoin + hud.pTaskDiamond > 0);
+        Assert.False(Logic.IsPlayerDie());
+        Assert.Empty(mErrors);
+    }
+
+    // The lane, jump and fall rules.
+    [Fact]
+    public void AJumpAskedForWhileFallingIsDoneOnLandingAndDownInTheAirDropsFastIntoARoll()
+    {
+        Run(11);
+        float start = Time.time;
+        Assert.True(mHost.Swipe("up"));
+        Assert.True(WaitFor(() => !Logic.pIsJump, 2));
+        float plain = Time.time - start;
+
+        Assert.True(mHost.Swipe("up"));
+        float last = 0;
+        Assert.True(WaitFor(() => { bool falling = Pos.y < last; last = Pos.y; return falling; }, 1));
+        Assert.True(mHost.Swipe("up"));
+        Assert.True(WaitFor(() => Pos.y < 0.5f, 2));
+        Assert.True(WaitFor(() => Pos.y > 1, 0.5f));
+        Assert.True(WaitFor(() => !Logic.pIsJump, 2));
+
+        BoxCollider front = Player.transform.Find("FrontTrigger").GetComponent<BoxCollider>();
+        start = Time.time;
+        Assert.True(mHost.Swipe("up"));
+        Assert.True(mHost.Swipe("down"));
+        Assert.True(WaitFor(() => !Logic.pIsJump, 2));
+        Assert.True(Time.time - start < plain - 0.2f, (Time.time - start) + " against " + plain);
+        Assert.Equal(-0.6f, front.center.y, 2);
+        Assert.Empty(mErrors);
+    }
+
+    // The death rules: a side hit bounces back, the big ball takes a hit and loses time, water ends the ball and kills.
+    [Theory]
+    [InlineData(11, 303.5f, "side")]
+    [InlineData(11, 200, "ball")]
+    [InlineData(3, 200, "ball")]
+    public void SideHitsAndTheBallSpareTheRunnerButWaterDoesNot(int seed, float at, string how)
+    {
+        Run(seed);
+        Assert.True(WaitFor(() => Pos.z > at, 20));
+        if (how == "ball")
+        {
+            Logic.CallSuperSprint();
+            Assert.True(WaitFor(() => Logic.isUseBigBoll(), 2));
+        }
+        Assert.True(mHost.Swipe("left"));
+        bool reduced = false;
+        while (!Logic.IsPlayerDie() && Pos.z < 380)
+        {
+            mHost.Frame();
+            reduced |= mHost.FindUI("RCGamePanel/Prop/Reduce") != null;
+        }
+        if (seed == 3)
+        {
+            Assert.True(Logic.IsPlayerDie() && InState(Player.pAnimator, "Die3") && !Logic.isUseBigBoll());
+        }
+        else if (how == "ball")
+        {
+            Assert.True(reduced && !Logic.IsPlayerDie());
+        }
+        else
+        {
+            Assert.Equal(0f, Pos.x, 2);
+            Assert.Equal(1, SceneSectionManager.Instance.pSideImpact);
+            Assert.False(Logic.IsPlayerDie());
+        }
         Assert.Empty(mErrors);
     }
 }

@@ -57,7 +57,8 @@ namespace UnityEngine
             return flags;
         }
 
-        // Moves the box by d on one axis, up to the nearest solid box ahead that it overlaps across the other two axes.
+        // Moves the box by d on one axis, up to half a skin short of the nearest solid box ahead that it overlaps across the
+        // other two axes (as Unity's skin width, it stays outside: a ray from its bottom still hits the ground).
         static float MoveAxis(List<Physics.Entry> solids, int axis, float d, ref Vector3 min, ref Vector3 max, out Physics.Entry blocker)
         {
             blocker = default(Physics.Entry);
@@ -66,8 +67,8 @@ namespace UnityEngine
             foreach (Physics.Entry o in solids)
             {
                 if (!Physics.Overlaps(min, max, o.min, o.max, axis)) continue;
-                if (d > 0 && o.min[axis] >= max[axis] - Physics.Skin && o.min[axis] - max[axis] < allowed) { allowed = Mathf.Max(0, o.min[axis] - max[axis]); blocker = o; }
-                else if (d < 0 && o.max[axis] <= min[axis] + Physics.Skin && o.max[axis] - min[axis] > allowed) { allowed = Mathf.Min(0, o.max[axis] - min[axis]); blocker = o; }
+                if (d > 0 && o.min[axis] >= max[axis] - Physics.Skin && o.min[axis] - max[axis] < allowed) { allowed = Mathf.Max(0, o.min[axis] - max[axis] - Physics.Skin * 0.5f); blocker = o; }
+                else if (d < 0 && o.max[axis] <= min[axis] + Physics.Skin && o.max[axis] - min[axis] > allowed) { allowed = Mathf.Min(0, o.max[axis] - min[axis] + Physics.Skin * 0.5f); blocker = o; }
             }
             min[axis] += allowed; max[axis] += allowed;
             return allowed;
