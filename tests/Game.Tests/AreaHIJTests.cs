@@ -91,7 +91,7 @@ public class AreaHIJTests : GameTest
         Assert.Equal(0f, Pos.x, 2);
 
         Assert.True(mHost.Swipe("up"));
-        mHost.Wait(0.2f);
+        mHost.Wait(0.1f);
         Assert.True(mHost.Swipe("up"));
         float single = Peak(1.5f);
         Assert.True(single > 2, "jumped " + single);
@@ -99,7 +99,7 @@ public class AreaHIJTests : GameTest
 
         Logic.AddSkill((int)RoleSkills.DoubleJump);
         Assert.True(mHost.Swipe("up"));
-        mHost.Wait(0.2f);
+        mHost.Wait(0.1f);
         Assert.True(mHost.Swipe("up"));
         Assert.True(Peak(1.5f) > single + 1);
         mHost.Wait(1);
@@ -145,7 +145,7 @@ public class AreaHIJTests : GameTest
         Assert.True(mHost.FindUI("RCGamePanel/Effect/" + effect) != null);
 
         mHost.Wait(3.2f);
-        mHost.Command("tap BuyBtn");
+        Assert.True(mHost.Tap("BuyBtn"));
         Assert.True(WaitFor(() => !Logic.IsPlayerDie(), 3));
         Assert.Equal(377f, Pos.z, 0);
         mHost.Wait(2);
@@ -166,28 +166,26 @@ public class AreaHIJTests : GameTest
     public void EachPowerUpRunsItsStatesToTheEndAndTheRunGoesOn(string powerUp, string states)
     {
         Run(3);
-        System.Func<bool> on;
-        System.Func<string> state = null;
+        System.Func<string> state;
         switch (powerUp)
         {
             case "rocket": Logic.CallRocket(); state = () => Logic.pRocketStatue.ToString(); break;
             case "cannon": Logic.CallCannon(); state = () => Logic.pCannonStatue.ToString(); break;
             case "ball":
                 Logic.CallSuperSprint();
-                Transform ball = Player.transform.Find("BallProp(Clone)");
-                state = () => !ball.gameObject.activeSelf ? "None" : Logic.isUseBigBoll() ? "Run" : "Idle";
+                GameObject ball = Player.transform.Find("BallProp(Clone)").gameObject;
+                state = () => !ball.activeSelf ? "None" : Logic.isUseBigBoll() ? "Run" : "Idle";
                 break;
             case "parachute": Logic.CallUseParachute(); state = () => Logic.IsParagliding() ? "Fly" : Logic.IsUsePropFun() ? "Ready" : "None"; break;
+            case "speed":
+                Logic.CallSpeedUp();
+                GameObject fx = Player.transform.Find("EScene_01_002").gameObject;
+                state = () => fx.activeSelf ? "On" : "Off";
+                break;
+            case "shield": Logic.AddSkill((int)RoleSkills.Shield); state = () => Logic.pIsShield ? "On" : "Off"; break;
+            case "magnet": Logic.AddSkill((int)RoleSkills.Magent); state = () => Logic.pIsMagnet ? "On" : "Off"; break;
+            default: Logic.AddSkill((int)RoleSkills.Coin_X2); state = () => Logic.pIsDoubleCoin ? "On" : "Off"; break;
         }
-        switch (powerUp)
-        {
-            case "speed": Logic.CallSpeedUp(); GameObject fx = Player.transform.Find("EScene_01_002").gameObject; on = () => fx.activeSelf; break;
-            case "shield": Logic.AddSkill((int)RoleSkills.Shield); on = () => Logic.pIsShield; break;
-            case "magnet": Logic.AddSkill((int)RoleSkills.Magent); on = () => Logic.pIsMagnet; break;
-            case "coin": Logic.AddSkill((int)RoleSkills.Coin_X2); on = () => Logic.pIsDoubleCoin; break;
-            default: on = null; break;
-        }
-        if (state == null) state = () => on() ? "On" : "Off";
         Sampler sampler = new GameObject("Sampler").AddComponent<Sampler>();
         sampler.State = state;
         string last = states.Substring(states.LastIndexOf(' ') + 1);
@@ -227,8 +225,8 @@ public class AreaHIJTests : GameTest
         mHost.Wait(5.2f);
         Assert.True(shield == null);
 
-        mHost.Command("tap RCGamePanel/BtnPause");
-        mHost.Command("tap BtnQuit");
+        Assert.True(mHost.Tap("RCGamePanel/BtnPause"));
+        Assert.True(mHost.Tap("BtnQuit"));
         mHost.Wait(4);
         Assert.False(Playing("left_right") || Playing("background1"));
         Assert.Empty(mErrors);
@@ -508,12 +506,14 @@ public class AreaHIJTests : GameTest
         Assert.Empty(mErrors);
     }
 
-    // The death rules: a side hit bounces back, the big ball takes a hit and loses time, water ends the ball and kills.
+    // The death rules: a side hit bounces back, the big ball takes a hit and loses time, water ends the ball and kills,
+    // a car ahead throws the runner (Die2) and goes.
     [Theory]
     [InlineData(11, 303.5f, "side")]
     [InlineData(11, 200, "ball")]
     [InlineData(3, 200, "ball")]
-    public void SideHitsAndTheBallSpareTheRunnerButWaterDoesNot(int seed, float at, string how)
+    [InlineData(11, 0, "car")]
+    public void SideHitsAndTheBallSpareTheRunnerButWaterAndCarsDoNot(int seed, float at, string how)
     {
         Run(seed);
         Assert.True(WaitFor(() => Pos.z > at, 20));
@@ -522,14 +522,19 @@ public class AreaHIJTests : GameTest
             Logic.CallSuperSprint();
             Assert.True(WaitFor(() => Logic.isUseBigBoll(), 2));
         }
-        Assert.True(mHost.Swipe("left"));
+        Assert.True(mHost.Swipe(how == "car" ? "right" : "left"));
         bool reduced = false;
         while (!Logic.IsPlayerDie() && Pos.z < 380)
         {
             mHost.Frame();
             reduced |= mHost.FindUI("RCGamePanel/Prop/Reduce") != null;
         }
-        if (seed == 3)
+        if (how == "car")
+        {
+            Assert.True(Logic.IsPlayerDie() && InState(Player.pAnimator, "Die2", "Die6"));
+            Assert.Null(System.Array.Find(EngineLoop.RootObjects(), go => go.name == "40007" && go.activeSelf));
+        }
+        else if (seed == 3)
         {
             Assert.True(Logic.IsPlayerDie() && InState(Player.pAnimator, "Die3") && !Logic.isUseBigBoll());
         }
@@ -543,6 +548,55 @@ public class AreaHIJTests : GameTest
             Assert.Equal(1, SceneSectionManager.Instance.pSideImpact);
             Assert.False(Logic.IsPlayerDie());
         }
+        Assert.Empty(mErrors);
+    }
+
+    // The grammar and level-selection rules the road rests on.
+    [Fact]
+    public void TheGrammarPicksOneOfEachStarGroupNeverTheSameAsTheGroupsBeforeIt()
+    {
+        Assert.Equal(new[] { "21001", "21002" }, GameEditorData.GetGrammar("21001|21002"));
+        var group = new List<string> { "21002", "21004", "21005" };
+        for (int seed = 0; seed < 40; seed++)
+        {
+            Random.InitState(seed);
+            List<string> level = GameEditorData.GetGrammar("21001|21002*21004*21005|21002*21004*21005|21002*21004*21005|21003");
+            Assert.Equal(5, level.Count);
+            Assert.Equal("21001", level[0]);
+            Assert.Equal("21003", level[4]);
+            Assert.True(group.Contains(level[1]) && group.Contains(level[2]) && group.Contains(level[3]));
+            Assert.True(level[1] != level[2] && level[3] != level[1] && level[3] != level[2], string.Join("|", level));
+        }
+    }
+
+    [Fact]
+    public void ARunPicksOneOfTheTwentyLevelsAndTheSectionsTheirOwnLevels()
+    {
+        Run(3);
+        SectionData data = SectionData.Instance;
+        for (int seed = 0; seed < 200; seed++)
+        {
+            Random.InitState(seed);
+            data.Init(0);
+            Assert.True(data.LevelScene.Count >= 4, string.Join("|", data.LevelScene));
+        }
+        data.Init(10);
+        Assert.Equal(new[] { "21004", "21005" }, data.LevelScene);
+        data.ChangeToSubwaySection(2, 0);
+        Assert.Equal(new[] { "21101", "21102" }, data.LevelScene);
+        data.ChangeToSkySection(1, 0);
+        Assert.Equal(new[] { "21201", "21201" }, data.LevelScene);
+        data.ChangeToSubwaySection(2, 10);
+        Assert.Equal(new[] { "21004", "21005" }, data.LevelScene);
+        data.ChangeToWaterSection();
+        Assert.Equal(new[] { "21001", "21002" }, data.LevelScene);
+        data.RecoverLevelScene();
+        Assert.Equal(data.OriginalLevelScene, data.LevelScene);
+
+        RCPlayerData.Instance.pSection = data.LevelScene.Count - 1;
+        data.SetSectionStyle(0);
+        data.UpSectionPlayerData();
+        Assert.Equal(0, RCPlayerData.Instance.pSection);
         Assert.Empty(mErrors);
     }
 }
