@@ -147,7 +147,7 @@ public class AreaHIJTests : GameTest
         mHost.Wait(3.2f);
         Assert.True(mHost.Tap("BuyBtn"));
         Assert.True(WaitFor(() => !Logic.IsPlayerDie(), 3));
-        Assert.Equal(377f, Pos.z, 0);
+        Assert.Equal(new Vector3(lane == "left" ? -4 : 4, 0, 377), Pos);
         mHost.Wait(2);
         Assert.True(Pos.z > 400 && Pos.y > -0.5f && !Logic.IsPlayerDie(), "at " + Pos);
         Assert.Empty(mErrors);
