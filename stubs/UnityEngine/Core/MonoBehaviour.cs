@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        [EngineState] internal bool m_Awoken, m_Started, m_StartQueued;
+        [EngineState] internal bool m_Awoken, m_Started;
         [EngineState] internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
