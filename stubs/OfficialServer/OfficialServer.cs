@@ -32,7 +32,8 @@ public class OfficialServer : IDisposable
             HttpListenerContext context;
             try { context = mListener.GetContext(); }
             catch (Exception) { return; }
-            Answer(context);
+            try { Answer(context); }
+            catch (Exception) { } // closed (Dispose) or the client gone while answering
         }
     }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
@@ -44,12 +45,28 @@ public class AreaCETests : GameTest
         mHost.Wait(4);
     }
 
-    // Frames with short real sleeps, for the real HTTP requests to come back; bounded in time.
+    // Frames with short real sleeps, for the real HTTP requests to come back; bounded in time. As on a quick network, no
+    // frame runs while a request is in flight: frames run far faster than real time, and the page's check starts 3 s after
+    // its code request under the same request id, so a code answer coming after the check has started drops the check.
     bool Until(Func<bool> done, double seconds = 8)
     {
         var clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds) { mHost.Frame(); Thread.Sleep(5); }
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            Thread.Sleep(5);
+            if (!InFlight()) mHost.Frame();
+        }
         return done();
+    }
+
+    static readonly FieldInfo Requests = typeof(HttpRequestManager).GetField("mRequests", BindingFlags.NonPublic | BindingFlags.Instance);
+    bool InFlight()
+    {
+        var manager = UnityEngine.Object.FindObjectOfType<HttpRequestManager>();
+        if (manager != null)
+            foreach (HttpRequest request in ((Dictionary<uint, HttpRequest>)Requests.GetValue(manager)).Values)
+                if (!request.pIsDone) return true;
+        return false;
     }
 
     // The switch on and a local server on a free port, which the game finds through RCAT_OFFICIAL_SERVER.
@@ -64,8 +81,7 @@ public class AreaCETests : GameTest
         Environment.SetEnvironmentVariable("RCAT_SDK_OfficialAccount_Control", "1");
     }
 
-    // Runs until the title's official page shows its QR code. Before its check starts 3 s later: the code's answer and the
-    // check share one request id, so an answer coming after the check has started drops the check.
+    // Runs until the title's official page shows its QR code.
     Sprite QrCode()
     {
         Image code = null;
