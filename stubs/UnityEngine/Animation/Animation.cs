@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the legacy Animation component. Its clips come from the view (clips
 // "Idle|Open:0.5", a name with an optional length in seconds, 1 s if none); Play starts one, which then plays once
-// for its length in game time * speed.
+// for its length in game time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,15 +11,14 @@ namespace UnityEngine
     public sealed class AnimationState
     {
         internal bool m_Playing;
-        float m_Time, m_Since, m_Speed = 1f;
+        float m_Time, m_Since;
         internal AnimationState(string name, float length) { this.name = name; this.length = length; }
 
         public string name { get; }
         public float length { get; }
-        public float speed { get { return m_Speed; } set { m_Time = time; m_Since = Time.time; m_Speed = value; } }
         public float time
         {
-            get { return m_Playing ? m_Time + (Time.time - m_Since) * m_Speed : m_Time; }
+            get { return m_Playing ? m_Time + (Time.time - m_Since) : m_Time; }
             set { m_Time = value; m_Since = Time.time; }
         }
         internal void Start() { m_Playing = true; time = 0; }

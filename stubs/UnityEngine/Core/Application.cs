@@ -5,8 +5,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
-
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -47,25 +45,12 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         [Obsolete] public static string loadedLevelName { get { return SceneManager.s_ActiveScene; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static string version { get { return "1.0"; } }
-        public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
-        public static bool quitRequested { get; private set; }
-        public static void Quit() { quitRequested = true; }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 720;
         public static int height { get; set; } = 1280;
-        public static int sleepTimeout { get; set; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }

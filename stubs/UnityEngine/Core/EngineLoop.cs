@@ -230,7 +230,7 @@ namespace UnityEngine
         static void LoadPendingScene()
         {
             if (s_PendingScene == null) return;
-            if (s_PendingOp != null && !s_PendingOp.allowSceneActivation) { s_PendingOp.m_Progress = 0.9f; return; }
+            if (s_PendingOp != null && !s_PendingOp.allowSceneActivation) return;
             string name = s_PendingScene;
             AsyncOperation op = s_PendingOp;
             s_PendingScene = null; s_PendingOp = null;

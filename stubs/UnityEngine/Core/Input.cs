@@ -16,7 +16,7 @@ namespace UnityEngine
     {
         static Vector3 s_Mouse, s_NextMouse;
         static bool s_Held, s_NextHeld, s_Down, s_Up;
-        static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_KeysDown = new HashSet<KeyCode>(), s_KeysUp = new HashSet<KeyCode>(), s_NextKeys = new HashSet<KeyCode>();
+        static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_KeysDown = new HashSet<KeyCode>(), s_NextKeys = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get { return s_Mouse; } }
         public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
@@ -24,8 +24,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
         public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
-        public static bool anyKeyDown { get { return s_KeysDown.Count > 0 || s_Down; } }
 
         // ---- set by the host through EngineLoop ----
         internal static void SetPointer(Vector2 position, bool pressed) { s_NextMouse = position; s_NextHeld = pressed; }
@@ -37,7 +35,6 @@ namespace UnityEngine
             s_Held = s_NextHeld;
             s_Mouse = s_NextMouse;
             s_KeysDown = new HashSet<KeyCode>(s_NextKeys); s_KeysDown.ExceptWith(s_Keys);
-            s_KeysUp = new HashSet<KeyCode>(s_Keys); s_KeysUp.ExceptWith(s_NextKeys);
             s_Keys = s_NextKeys;
             s_NextKeys = new HashSet<KeyCode>();
         }
@@ -45,7 +42,7 @@ namespace UnityEngine
         {
             s_Mouse = s_NextMouse = Vector3.zero;
             s_Held = s_NextHeld = s_Down = s_Up = false;
-            s_Keys.Clear(); s_KeysDown.Clear(); s_KeysUp.Clear(); s_NextKeys.Clear();
+            s_Keys.Clear(); s_KeysDown.Clear(); s_NextKeys.Clear();
         }
     }
 }

@@ -4,13 +4,11 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded { get { return !string.IsNullOrEmpty(name); } }
-        public bool IsValid() { return isLoaded; }
     }
 
     public static class SceneManager
@@ -20,7 +18,6 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { return new Scene { name = s_ActiveScene }; }
         // The scene is loaded at the start of the next frame, as in Unity.
-        public static void LoadScene(string sceneName) { EngineLoop.s_PendingScene = sceneName; EngineLoop.s_PendingOp = null; }
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();

@@ -35,12 +35,6 @@ namespace UnityEngine
             if (keys != null) SetKeys(keys);
         }
 
-        public Keyframe[] keys
-        {
-            get => m_Keys.ToArray();
-            set => SetKeys(value);
-        }
-
         public Keyframe this[int index] => m_Keys[index];
 
         public int length => m_Keys.Count;
@@ -64,28 +58,6 @@ namespace UnityEngine
             foreach (int i in order) m_Keys.Add(arr[i]);
         }
 
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
-        {
-            for (int i = 0; i < m_Keys.Count; i++)
-            {
-                if (m_Keys[i].time == key.time) return -1;
-                if (m_Keys[i].time > key.time) { m_Keys.Insert(i, key); return i; }
-            }
-            m_Keys.Add(key);
-            return m_Keys.Count - 1;
-        }
-
-        public int MoveKey(int index, Keyframe key)
-        {
-            m_Keys.RemoveAt(index);
-            int i = AddKey(key);
-            return i;
-        }
-
-        public void RemoveKey(int index) => m_Keys.RemoveAt(index);
-
         public float Evaluate(float time)
         {
             int n = m_Keys.Count;
@@ -107,21 +79,6 @@ namespace UnityEngine
             float h01 = -2f * s3 + 3f * s2;
             float h11 = s3 - s2;
             return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => Linear(timeStart, value, timeEnd, value);
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
 
         public bool Equals(AnimationCurve other)

@@ -2,7 +2,6 @@
 // background; a coroutine can yield the WWW until it is done.
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -34,7 +33,6 @@ namespace UnityEngine
         public bool isDone { get { return m_Done; } }
         public string error { get { return m_Done ? m_Error : null; } }
         public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture
         {
             get

@@ -14,9 +14,6 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2f;
-        [EngineState] bool m_Grounded;
-
-        public bool isGrounded { get { return m_Grounded; } }
 
         // Always upright: the box does not turn with the object; radius scales with the larger of x and z.
         internal override void WorldBox(out Vector3 min, out Vector3 max)
@@ -52,7 +49,6 @@ namespace UnityEngine
                 }
                 flags |= CollisionFlags.Sides;
             }
-            m_Grounded = (flags & CollisionFlags.Below) != 0;
             transform.position += min - start;
             return flags;
         }

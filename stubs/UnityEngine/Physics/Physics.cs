@@ -19,7 +19,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
         public Transform transform { get { Rigidbody rb = collider.Body() as Rigidbody; return rb != null ? rb.transform : collider.transform; } }
         public GameObject gameObject { get { return transform.gameObject; } }
     }
@@ -184,10 +183,9 @@ namespace UnityEngine
                         other.c.WorldBox(out Vector3 bMin, out Vector3 bMax);
                         if (!Overlaps(aMin, aMax, bMin, bMax)) continue;
                         contacts.Add(key);
-                        Vector3 relative = rb.velocity - (otherRb != null ? otherRb.velocity : Vector3.zero);
                         PushApart(rb, otherMoves ? otherRb : null, aMin, aMax, bMin, bMax);
                         if (!s_Contacts.Contains(key))
-                            hits.Add(new KeyValuePair<Collision, Collision>(new Collision { collider = other.c, relativeVelocity = relative }, new Collision { collider = mine.c, relativeVelocity = -relative }));
+                            hits.Add(new KeyValuePair<Collision, Collision>(new Collision { collider = other.c }, new Collision { collider = mine.c }));
                     }
                 }
             }

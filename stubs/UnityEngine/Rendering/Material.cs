@@ -14,9 +14,7 @@ namespace UnityEngine
         public Texture mainTexture { get; set; }
 
         public void SetFloat(string name, float value) { m_Floats = new Dictionary<string, float>(m_Floats) { [name] = value }; }
-        public float GetFloat(string name) { return m_Floats.TryGetValue(name, out float v) ? v : 0f; }
         public void SetVector(string name, Vector4 value) { m_Vectors = new Dictionary<string, Vector4>(m_Vectors) { [name] = value }; }
-        public Vector4 GetVector(string name) { return m_Vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
     }
 
     public class RenderTexture : Texture

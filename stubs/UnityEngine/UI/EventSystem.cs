@@ -8,29 +8,21 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
     public class BaseEventData
     {
-        public bool used { get; private set; }
-        public void Use() { used = true; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
-        public InputButton button { get; set; }
         public bool dragging { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
     }
 
     public class EventSystem
@@ -56,7 +48,7 @@ namespace UnityEngine.EventSystems
                 if (e.Key == Kind.Down)
                 {
                     GameObject target = e.Value.Key;
-                    s_Data = new PointerEventData { position = pos, pressPosition = pos };
+                    s_Data = new PointerEventData { position = pos };
                     GameObject down = Execute<IPointerDownHandler>(target, h => h.OnPointerDown(s_Data));
                     s_ClickTarget = FindHandler<IPointerClickHandler>(target);
                     s_Data.pointerPress = down ?? s_ClickTarget;

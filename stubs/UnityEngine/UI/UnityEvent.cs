@@ -10,9 +10,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
     }
     public class UnityEvent<T0>
