@@ -72,6 +72,7 @@ public class AreaCETests : GameTest
     // The switch on and a local server on a free port, which the game finds through RCAT_OFFICIAL_SERVER.
     void OfficialOn()
     {
+        ThreadPool.SetMinThreads(8, 8); // the test host's blocked threads must not hold up the HTTP answers
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
