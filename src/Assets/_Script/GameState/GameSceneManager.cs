@@ -15,15 +15,7 @@ public class GameSceneManager {
 		}
 	}
 
-	private int mTargetProcess;
-
-	// 加载进度(0-100)
-	public int pTargetProcess {
-		get { return mTargetProcess; }
-	}
-
 	public void LoadAsyncScene(ParamTable pt) {
-		mTargetProcess = 0;
 		GameInterface.Instance.StartCoroutine(LoadScene(pt.GetString(GameState.SCENE_TAG)));
 	}
 
@@ -34,8 +26,8 @@ public class GameSceneManager {
 		GameStateManager.Instance.pCurrentGS.SceneWasLoaded(0);
 	}
 
+	// 加载进度(0-100)
 	public void SetTargetProcess(int process) {
-		mTargetProcess = process;
 		Debug.Log("Loading " + process + "%");
 	}
 }

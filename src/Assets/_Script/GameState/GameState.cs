@@ -10,10 +10,6 @@ public abstract class GameState {
 	protected EGameMode mGameMode;
 	private bool mSceneLoaded;
 
-	public EGameState pGameState {
-		get { return mGameState; }
-	}
-
 	public EGameMode pGameMode {
 		get { return mGameMode; }
 	}
