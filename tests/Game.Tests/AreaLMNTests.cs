@@ -237,7 +237,9 @@ public class AreaLMNTests : GameTest
         AddsOneFromTheHighestId("LevelID", GameEditorData.LoadJson_LevelID, d => GameEditorData.AddJson(ref d), GameEditorData.SaveJson);
         AddsOneFromTheHighestId("RoadID", () => GameEditorData.LoadJson_RoadID(), d => GameEditorData.AddJson(ref d), d => GameEditorData.SaveJson(d));
         AddsOneFromTheHighestId("UnitRoad", () => GameEditorData.LoadJson_UnitRoad(), d => GameEditorData.AddJson(ref d, 0), d => GameEditorData.SaveJson(d), 19999);
-        AddsOneFromTheHighestId("MainRoad", () => GameEditorData.LoadJson_UnitRoad(GameEditorData.MainRoad_MobilePath), d => GameEditorData.AddJson(ref d, 0), d => GameEditorData.SaveJson(d, GameEditorData.MainRoad_Path));
+        for (int i = 0; i < 2; i++) // a second add: "2" is read as a number below the limit "19999"
+            AddsOneFromTheHighestId("MainRoad", () => GameEditorData.LoadJson_UnitRoad(GameEditorData.MainRoad_MobilePath), d => GameEditorData.AddJson(ref d, 0), d => GameEditorData.SaveJson(d, GameEditorData.MainRoad_Path));
+        Assert.Equal(new[] { "1", "2", "3" }, GameEditorData.LoadJson_UnitRoad(GameEditorData.MainRoad_MobilePath).Keys.OrderBy(int.Parse));
         AddsOneFromTheHighestId("UnitPath", () => GameEditorData.LoadJson_UnitPath(), d => GameEditorData.AddJson(ref d), d => GameEditorData.SaveJson(d), 39999);
         AddsOneFromTheHighestId("BulletPath", () => GameEditorData.LoadJson_UnitPath(GameEditorData.BulletPath_MobilePath), d => GameEditorData.AddJson(ref d), d => GameEditorData.SaveJson(d, GameEditorData.BulletPath_Path));
         AddsOneFromTheHighestId("UnitRobot", GameEditorData.LoadJson_RobotAI, d => GameEditorData.AddJson(ref d), GameEditorData.SaveJson);

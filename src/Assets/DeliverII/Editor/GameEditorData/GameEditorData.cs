@@ -1139,7 +1139,7 @@ public static class GameEditorData
         int curmax = 0;
         foreach (string key in keys)
         {
-            if (key.CompareTo(max) > 0)
+            if (int.Parse(key).CompareTo(int.Parse(max)) > 0)
             {
                 continue;
             }
