@@ -158,12 +158,16 @@ public class AreaFGTests : GameTest
             Transform runner = SEHCharacterManager.Instance.pPlayer.transform;
             float x = runner.position.x;
 
+            mHost.Command("swipe left"); // a wrong swipe is not taken
+            mHost.Wait(0.5f);
+            Assert.True(Active("RCGuidePanel/Section/Right"));
+            Assert.Equal(x, runner.position.x);
             mHost.Command("swipe right");
             Assert.False(IsShown<RCGuidePanel>());
             Assert.True(Pd.pIsFinishGuide);
             Assert.Equal(1, Time.timeScale);
-            mHost.Wait(0.5f);
-            Assert.True(runner.position.x > x);
+            mHost.Wait(1);
+            Assert.Equal(x + 4, runner.position.x, 2);
             mHost.Wait(1.2f);
             Assert.True(IsShown<RCGiftPanel>());
             Tap("RCGiftPanel/Content/BtnClose");
