@@ -350,6 +350,14 @@ public class AreaFGTests : GameTest
         Assert.True(Pd.GetAchieveBase(0).GetStatue(0));
         Tap("UIAchiInfo/BtnClose");
         Assert.False(Active("Achieve0/Tag"));
+
+        // Each detail counts its own done tasks, whichever was opened before it.
+        foreach (var (achi, done) in new[] { ("Achieve4", " 2 / 6"), ("Achieve5", " 0 / 6"), ("Achieve4", " 2 / 6") })
+        {
+            Tap(achi + "/BtnClick");
+            Assert.Equal(done, Text("UIAchiInfo/Process/Text"));
+            Tap("UIAchiInfo/BtnClose");
+        }
     }
 
     [Fact]

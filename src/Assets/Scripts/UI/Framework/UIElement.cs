@@ -81,7 +81,7 @@ public class UIElement : MonoBehaviour
     }
 
     /// <summary>
-    /// 按模板在其父节点下生成元素; 同名的动态元素已有时复用
+    /// 按模板在其父节点下生成元素; 同名的动态元素显示中时复用
     /// </summary>
     public T AddElement<T>(GameObject origin, string elementName) where T : UIElement
     {
@@ -89,7 +89,14 @@ public class UIElement : MonoBehaviour
         {
             if (dynamic != null && dynamic.name == elementName && dynamic.transform.parent == origin.transform.parent && dynamic is T)
             {
-                return (T)dynamic;
+                if (dynamic.gameObject.activeSelf)
+                {
+                    return (T)dynamic;
+                }
+                // 已移除(隐藏)的元素换成新的
+                mDynamicElements.Remove(dynamic);
+                Destroy(dynamic.gameObject);
+                break;
             }
         }
         GameObject obj = Instantiate(origin, origin.transform.parent) as GameObject;
@@ -105,7 +112,7 @@ public class UIElement : MonoBehaviour
     }
 
     /// <summary>
-    /// 移除动态元素: destroy为false时只隐藏, 留待复用; 为true时销毁, 保留前keepCount个(隐藏)
+    /// 移除动态元素: destroy为false时只隐藏; 为true时销毁, 保留前keepCount个(隐藏)
     /// </summary>
     public void RemoveDynamicElements(bool destroy = false, int keepCount = 0)
     {
