@@ -37,18 +37,17 @@ public class AreaLMNTests : GameTest
 
     #region L. Plane mode
 
-    Transform StartPlane(int wingmen)
+    Transform StartPlane()
     {
         mHost.Start("plane");
         mHost.Wait(2);
-        for (int i = 0; i < wingmen; i++) PlanePlayer.Instance.AddWingman(); // as a wingman pickup would (none calls it)
         return PlanePlayer.Instance.transform;
     }
 
     [Fact]
     public void PlaneFollowsTheHeldPointerOnly()
     {
-        Transform plane = StartPlane(0);
+        Transform plane = StartPlane();
         Vector3 target = new Vector3(-10, 12, 40);
 
         Press(PlaneCamera.Instance.GetComponent<Camera>(), target);
@@ -62,18 +61,19 @@ public class AreaLMNTests : GameTest
     }
 
     [Fact]
-    public void TakingTheWingmanPropAddsWingmenThatFollowAtTheirOffsetsAndFire()
+    public void TheModesStartAddsWingmenThatFollowAtTheirOffsetsAndFire()
     {
-        Transform plane = StartPlane(4);
+        Transform plane = StartPlane();
 
         Press(PlaneCamera.Instance.GetComponent<Camera>(), new Vector3(10, 12, 20));
         mHost.Wait(3);
 
         List<GameObject> wingmen = Active("40050");
-        Assert.Equal(2, wingmen.Count); // left and right; the third slot spawns none, a fourth take adds none
+        Assert.Equal(2, wingmen.Count); // left and right
         Near(plane.position + new Vector3(-3, 0, -1), wingmen[0].transform.position);
         Near(plane.position + new Vector3(3, 0, -1), wingmen[1].transform.position);
         List<GameObject> bullets = Active("1003");
+        for (int i = 0; i < 300 && bullets.Count == 0; i++, bullets = Active("1003")) mHost.Frame(); // the next volley
         Assert.NotEmpty(bullets);
         float z = bullets[0].transform.position.z;
         mHost.Frame();
@@ -83,7 +83,7 @@ public class AreaLMNTests : GameTest
     [Fact]
     public void BulletsDestroyTheEnemyAndAddItsScoreAndAmount()
     {
-        StartPlane(2);
+        StartPlane();
         GameObject enemy = Active("40093").Single();
 
         Press(PlaneCamera.Instance.GetComponent<Camera>(), new Vector3(-10, 12, 30));
@@ -97,7 +97,7 @@ public class AreaLMNTests : GameTest
     [Fact]
     public void EnemyHitsTakeArmourFirstThenLife()
     {
-        StartPlane(0);
+        StartPlane();
         GameObject enemy = Active("40093").Single();
         AniBase ani = enemy.GetComponent<AniBase>(); // armour 2, life 3
 

@@ -24,5 +24,7 @@ public class GSPlane : GameState {
 		GameObject planeObj = Object.Instantiate(Resources.Load("Prefabs/GameScene/Plane/PlanePlayer")) as GameObject;
 		PlanePlayer.Instance = planeObj.GetComponent<PlanePlayer>();
 		PlanePlayer.Instance.Init();
+		PlanePlayer.Instance.AddWingman();
+		PlanePlayer.Instance.AddWingman();
 	}
 }
