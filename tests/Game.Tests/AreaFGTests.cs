@@ -486,6 +486,21 @@ public class AreaFGTests : GameTest
     }
 
     [Fact]
+    public void ClosingTheStartsGiftOfferLeavesTheGuidesSwipeStepPaused()
+    {
+        Menu(false);
+        Tap("BottomBtns/BtnStart");
+        for (int i = 0; i < 15 * 30 && !Active("RCGuidePanel/Section/Right"); i++) mHost.Frame();
+        Assert.True(IsShown<RCGiftPanel>());
+
+        Tap("RCGiftPanel/Content/BtnClose");
+
+        Assert.Equal(0, Time.timeScale);
+        mHost.Command("swipe right");
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void TheMenuActsOnTheCurrentCatsHouseAndModel()
     {
         Title();

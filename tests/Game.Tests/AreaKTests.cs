@@ -7,6 +7,7 @@ using Xunit;
 
 public class AreaKTests : GameTest
 {
+    const int SeedForDiamondsOnly = 3;
     readonly List<string> mErrors = new List<string>(), mSdk = new List<string>();
 
     public AreaKTests()
@@ -67,14 +68,15 @@ public class AreaKTests : GameTest
         mHost.Wait(3);
     }
 
-    // Title → Start → menu → Start (and its gift offer closed) → the intro, until the menu gives way to the HUD.
-    void StartFromTheMenu()
+    // Title → Start → menu → Start (and its gift offer closed, or left open) → the intro, until the menu gives way to the HUD.
+    void StartFromTheMenu(bool closeOffer = true)
     {
         Tap("RCStartPanel/BtnStart");
         mHost.Wait(3);
         Tap("BottomBtns/BtnStart");
         mHost.Wait(1);
-        Tap("RCGiftPanel/Content/BtnClose");
+        Assert.True(Shown<RCGiftPanel>());
+        if (closeOffer) Tap("RCGiftPanel/Content/BtnClose");
         for (int i = 0; i < 12 * 30 && !Shown<RCGamePanel>(); i++) mHost.Frame();
         mHost.Wait(2);
     }
@@ -257,13 +259,41 @@ public class AreaKTests : GameTest
     }
 
     [Fact]
-    public void ResultsAddTheRoadAwardsWithTheMoodBonus()
+    public void ResultsComeWhenTheMenusGiftOfferLeftOpenOverTheRunIsClosedAfterTheRevivePage()
     {
+        StartRun();
+        Tap("RCGamePanel/BtnPause");
+        Tap("BtnQuit");
+        mHost.Wait(3);
+        StartFromTheMenu(false);
+        int coins = Pd.GetPropNum(20004);
+        DieAndWaitForRevivePage();
+        Tap("Case/CloseBtn");
+        mHost.Wait(3);
+        Assert.Equal(0, Time.timeScale); // the offer holds the revive page's resume
+
+        Tap("RCGiftPanel/Content/BtnClose");
+        mHost.Wait(6);
+
+        Assert.NotNull(mHost.FindUI("RCVictoryPanel/Content/BtnRestart"));
+        int won = int.Parse(Text("Grid/Coin/Text"));
+        Assert.True(won > 0);
+        Assert.Equal(coins + won, Pd.GetPropNum(20004));
+        Assert.Equal(coins + won, int.Parse(JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "RCPlayerData.json")))["mPropDic"]["20004"].ToString()));
+        Assert.Empty(mErrors);
+    }
+
+    [Theory]
+    [InlineData(1, true)]
+    [InlineData(SeedForDiamondsOnly, false)] // the mood step waits for the diamond count
+    public void ResultsAddTheRoadAwardsWithTheMoodBonus(int seed, bool withCoins)
+    {
+        Random.InitState(seed);
         StartRun();
         mHost.Wait(2);
         RCGamePanel hud = Page<RCGamePanel>();
         int coins = Pd.GetPropNum(20004), diamonds = Pd.GetPropNum(20005), hits = 0;
-        while (hud.pTaskCoin == 0 || hud.pTaskDiamond == 0)
+        while (hud.pTaskDiamond == 0 || withCoins && hud.pTaskCoin == 0)
         {
             Assert.True(++hits <= 6);
             PutAhead("Monster01", 6);
@@ -271,6 +301,7 @@ public class AreaKTests : GameTest
             Assert.Equal(hits, hud.pTaskCount);
             Assert.NotNull(mHost.FindUI("RCGamePanel/Award"));
         }
+        Assert.Equal(withCoins, hud.pTaskCoin > 0);
         Assert.Equal(3, hud.pCoinCount);
         DieAndWaitForRevivePage();
         Tap("Case/CloseBtn");

@@ -193,7 +193,7 @@ public class RCVictoryPanel : UIBoxBase
         }
         else
         {
-            RoleStatueBuffer3D(tempIsDiamond ? 0.5f : 0f);
+            RoleStatueBuffer3D(tempIsDiamond ? mDealyTaskImgTime + mDealyTaskCountTime * 2 : 0f);
         }
     }
 

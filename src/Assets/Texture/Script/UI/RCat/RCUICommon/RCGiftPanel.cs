@@ -54,7 +54,9 @@ public class RCGiftPanel : UIBoxBase, IPurchase
     {
         base.OnHide();
         PurchaseManager.Instance.UnRegisterNotify(this);
-        if (mType == 1)
+        // 显示期间挡住的恢复(GameResumeSpecial)在关闭时补上; 新手引导的暂停不是它挡住的
+        RCGuidePanel guide = GameStateManager.Instance.pCurrentGS.GetUIPage<RCGuidePanel>();
+        if (mType == 1 || guide == null || !guide.pIsShow)
         {
             TimeManager.Instance.GameResumeSpecial();
         }
