@@ -61,7 +61,7 @@ public class RCGamePanel : UIBoxBase
         }
         // 没有完成新手引导时, 引导向右滑动
         RCGuideManager.Instance.DisPlayGuidePanel(1);
-        if (RCGuideManager.Instance.pCurGuideType == EGuideType.Right) RCGuideManager.Instance.pIsInSlideGuide = true; // wrong swipes blocked, as the menu's step does
+        if (RCGuideManager.Instance.pCurGuideType == EGuideType.Right) RCGuideManager.Instance.pIsInSlideGuide = true; // 引导中只接受向右滑动, 同主界面的引导
     }
 
     void Update()
