@@ -33,9 +33,10 @@ public class AreaKTests : GameTest
     static bool Shown<T>() where T : UIBoxBase { return Page<T>() != null && Page<T>().pIsShow; }
     string Text(string path) { return mHost.FindUI(path).GetComponent<Text>().text; }
     void Tap(string path) { Assert.True(mHost.Tap(path), "no " + path); }
-    static int Saved(string field)
+    static int Saved(string field, string key = null)
     {
-        return int.Parse(JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "RCPlayerData.json")))[field].ToString());
+        JsonData value = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "RCPlayerData.json")))[field];
+        return int.Parse((key == null ? value : value[key]).ToString());
     }
 
     // A prop put on the road ahead of the runner by the section's own spawn code (as ItemParabolaCoin adds its coins).
@@ -279,7 +280,7 @@ public class AreaKTests : GameTest
         int won = int.Parse(Text("Grid/Coin/Text"));
         Assert.True(won > 0);
         Assert.Equal(coins + won, Pd.GetPropNum(20004));
-        Assert.Equal(coins + won, int.Parse(JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "RCPlayerData.json")))["mPropDic"]["20004"].ToString()));
+        Assert.Equal(coins + won, Saved("mPropDic", "20004"));
         Assert.Empty(mErrors);
     }
 
