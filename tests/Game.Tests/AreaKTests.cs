@@ -107,6 +107,7 @@ public class AreaKTests : GameTest
         StartRun();
         Tap("RCGamePanel/BtnPause");
         Assert.True(Shown<RCPausePanel>());
+        Assert.Null(mHost.FindUI("RCPausePanel/BtnRestart"));
         Assert.Equal(0, Time.timeScale);
         Assert.True(TimeManager.Instance.pIsPauseGame);
         float z = Z;
