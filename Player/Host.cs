@@ -58,6 +58,7 @@ public class Host
             case "press": string[] xy = arg.Split(' '); Hold(new Vector2(Num(xy[0]), Num(xy[1])), true); break;
             case "release": Hold(Input.mousePosition, false); break;
             case "key": EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Frame(); break;
+            case "focus": EngineLoop.ApplicationFocus(arg == "on"); Frame(); break;
             case "screen": mOut.Write(Screen()); break;
             case "scene": mOut.Write(Scene()); break;
             case "quit": pQuit = true; break;

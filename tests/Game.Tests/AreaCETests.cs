@@ -46,8 +46,7 @@ public class AreaCETests : GameTest
     }
 
     // Frames with short real sleeps, for the real HTTP requests to come back; bounded in time. As on a quick network, no
-    // frame runs while a request is in flight: frames run far faster than real time, and the page's check starts 3 s after
-    // its code request under the same request id, so a code answer coming after the check has started drops the check.
+    // frame runs while a request is in flight: frames run far faster than real time.
     bool Until(Func<bool> done, double seconds = 8)
     {
         var clock = Stopwatch.StartNew();
@@ -312,12 +311,10 @@ public class AreaCETests : GameTest
         Assert.Equal(21, QrCode().texture.width);
         int coins = pd.GetPropNum(20004), diamonds = pd.GetPropNum(20005);
 
-        // the player goes to follow the account and leaves the page; the next time it shows (the title after a run or the
-        // pause page's Quit, which changes to GSMain), it checks
+        // the player goes to follow the account (WeChat takes the focus) and comes back: the page checks
         mHost.Command("tap XCOfficialPanel/Content/BtnAdd");
-        mHost.Command("tap XCOfficialPanel/Content/BtnClose");
-        GameStateManager.Instance.ChangeGS<GSMain>();
-        QrCode();
+        mHost.Command("focus off");
+        mHost.Command("focus on");
         Assert.True(Until(() => TipText() == "正在重新验证，请稍后"));
         Assert.Equal(coins, pd.GetPropNum(20004));
 
@@ -343,11 +340,15 @@ public class AreaCETests : GameTest
         StartToTitle();
         QrCode();
         int diamonds = pd.GetPropNum(20005);
+        // closed and shown again (the title after a run), it waits for the player to go to WeChat: no check
         mHost.Command("tap XCOfficialPanel/Content/BtnClose");
         GameStateManager.Instance.ChangeGS<GSMain>();
         QrCode();
+        Assert.False(Until(() => TipText() != null, 1.5));
 
-        // not followed: it checks again after each answer, then gives up
+        // back without a follow: it checks again after each answer, then gives up
+        mHost.Command("focus off");
+        mHost.Command("focus on");
         Assert.True(Until(() => TipText() == "正在重新验证，请稍后"));
         mHost.Command("tap RCTipPanel/Content/Btns/BtnConfirm");
         Assert.True(Until(() => TipText() == "正在重新验证，请稍后"));
@@ -357,11 +358,14 @@ public class AreaCETests : GameTest
         mHost.Command("tap RCTipPanel/Content/Btns/BtnConfirm");
         Assert.False(Until(() => TipText() != null || pd.WeChatGift != 0, 1.5));
 
-        // no server
+        // no server: no code, the refresh button instead, and the check cannot connect
         mServer.Dispose();
         mServer = null;
         mHost.Command("tap XCOfficialPanel/Content/BtnClose");
         GameStateManager.Instance.ChangeGS<GSMain>();
+        Assert.True(Until(() => Showing("XCOfficialPanel/Content/BtnRefresh")));
+        mHost.Command("focus off");
+        mHost.Command("focus on");
         Assert.True(Until(() => TipText() == "无法连接网络，请检查网络..."));
         Assert.Null(mHost.FindUI("XCOfficialPanel/Content/Code").GetComponent<Image>());
         Assert.Equal(0, pd.WeChatGift);

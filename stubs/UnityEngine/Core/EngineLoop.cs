@@ -61,6 +61,8 @@ namespace UnityEngine
         // The pointer (screen pixels, held or not) and a key held for the next frame.
         public static void SetPointer(Vector2 position, bool pressed) { Input.SetPointer(position, pressed); }
         public static void PressKey(KeyCode key) { Input.PressKey(key); }
+        // The application loses or gets back the focus (the player leaves for another app, e.g. WeChat, and comes back).
+        public static void ApplicationFocus(bool focus) { Send("OnApplicationFocus", focus); }
 
         // Unloads everything and sets the clocks back to zero (for a fresh start in the same process).
         public static void Reset()
@@ -203,10 +205,10 @@ namespace UnityEngine
                 mb.SendMessageInternal("Start");
             }
         }
-        static void Send(string message)
+        static void Send(string message, object arg = null)
         {
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (mb.m_Started && !mb.m_Destroyed && mb.isActiveAndEnabled) mb.SendMessageInternal(message);
+                if (mb.m_Started && !mb.m_Destroyed && mb.isActiveAndEnabled) mb.SendMessageInternal(message, arg);
         }
 
         // ---- coroutines ----

@@ -13,6 +13,7 @@ public class XCOfficialPanel : UIBoxBase
     Coroutine mRefreshRoutine;
 
     uint RequestId;
+    uint CheckRequestId;
     CodeData mCodeData;
     OfficialData mOfficialData;
 
@@ -85,7 +86,7 @@ public class XCOfficialPanel : UIBoxBase
     protected override void OnHide()
     {
         base.OnHide();
-        pd.OfficialPanelOut = 2;
+        pd.OfficialPanelOut = 1;
         ResetStatue();
         if (mRefreshRoutine != null) {
             StopCoroutine(mRefreshRoutine);
@@ -174,9 +175,14 @@ public class XCOfficialPanel : UIBoxBase
             mCodeData = HttpDataBase.RawJsonToObject<CodeData>(request.pResultText);
             if (mCodeData != null) {
                 mRefreshRoutine = StartCoroutine(RefreshCode(mCodeData.imgUrl));
+            } else {
+                mBtnRefresh.SetColor(new Color(1,1,1));
+                mBtnRefresh.Show();
             }
         } else {
             Debug.Log("错误");
+            mBtnRefresh.SetColor(new Color(1,1,1));
+            mBtnRefresh.Show();
         }
         HttpRequestManager.Instance.RemoveRequest(RequestId);
         RequestId = 0;
@@ -272,7 +278,7 @@ public class XCOfficialPanel : UIBoxBase
                 u.isGain = 0;
             }
             Debug.LogError("UserData imsi=" + u.imsi + "   imei=" + u.imei + "  channelId=" + u.channelld + " verson=" + u.versionCode + "  model=" + u.model + "  system=" + u.system);
-            RequestId = HttpRequestManager.Instance.CreatePostRequest(CHECK_URL, u.ToJson(), null, OnRequestCallbackForCheck, true);
+            CheckRequestId = HttpRequestManager.Instance.CreatePostRequest(CHECK_URL, u.ToJson(), null, OnRequestCallbackForCheck, true);
         }
 
     }
@@ -306,8 +312,8 @@ public class XCOfficialPanel : UIBoxBase
             Logger.Error("请求回调失败");
             UIManager.Instance.ShowTip(null, null, EnumDataDef.TipType.Confirm, "无法连接网络，请检查网络...");
         }
-        HttpRequestManager.Instance.RemoveRequest(RequestId);
-        RequestId = 0;
+        HttpRequestManager.Instance.RemoveRequest(CheckRequestId);
+        CheckRequestId = 0;
         mLock_Check = false;
     }
 

@@ -34,5 +34,6 @@ public class HttpRequestManager : MonoSingleton<HttpRequestManager>
         {
             callback(request.pResult, request);
         }
+        mRequests.Remove(id);
     }
 }
