@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -26,5 +27,21 @@ public class AreaATests : GameTest
         Assert.Equal(3, parent.lstLightMapData[0].lightMapID);
         Assert.Equal("1|1|0|0", parent.lstLightMapData[0].lightMapOffset);
         Assert.Null(LoadJsonManage.Load(new SEHLightMapDataMangage(), "Data/Json/NoSuchFile"));
+    }
+
+    public class ListsData
+    {
+        public List<int> ids { get; set; }
+        public List<string> names { get; set; }
+    }
+
+    [Fact]
+    public void LoadJsonManageFillsListsOfNumbersAndTexts()
+    {
+        UseAssets(new string[0], "Data/Json/Lists.txt", "{\"ids\":[3,5],\"names\":[\"a\",\"b\"]}");
+        var data = (ListsData)LoadJsonManage.Load(new ListsData(), "Data/Json/Lists");
+
+        Assert.Equal(new[] { 3, 5 }, data.ids);
+        Assert.Equal(new[] { "a", "b" }, data.names);
     }
 }

@@ -68,7 +68,12 @@ public class LoadJsonManage {
         Type _type = typeof(T);
         List<T> _List = new List<T>();
         for (int i = 0; i < _jData.Count; i++) {
-            object _Object = _type.Assembly.CreateInstance(_type.FullName);
+            object _Object = TypeChange(_type, _jData[i]);
+            if (_Object != null) {
+                _List.Add((T)_Object);
+                continue;
+            }
+            _Object = _type.Assembly.CreateInstance(_type.FullName);
             PropertyInfo[] _Prop = _type.GetProperties();
             for (int j = 0; j < _Prop.Length; j++) {
                 CheckAllType(_jData[i], _Object, ref _Prop[j]);
