@@ -112,6 +112,7 @@ public class ShotCamera : MonoBehaviour {
 
     private void SelectRole()
     {
+        SelectPlayer = null;
         Ray ray = ControlCamera.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 68f));
         RaycastHit hitInfo;        
         if (Physics.Raycast(ray, out hitInfo, 100f, 524288))

@@ -110,6 +110,31 @@ public class AreaLMNTests : GameTest
         Assert.Equal(100, PlaneSectionManager.Instance.Score);
     }
 
+    [Fact]
+    public void APlaneFiresItsOwnConfiguredShotGroupAndKeepsItsRoute()
+    {
+        StartPlane();
+        CfgCollectorManager cfg = CfgCollectorManager.Instance;
+        BulletInfo side = new BulletInfo();
+        side.Init("1003*0*0*0*0*0:1*0*0"); // a 1003 at once, flying along +x
+        cfg.pBulletInfoEditor.Add("2001", new List<BulletInfo> { side });
+        cfg.pBulletGroupEditor.Add("2001", new BulletGroupData { CData = "2001" });
+        cfg.pRouteGroupEditor.Add("2001", new RouteGroupData { CData = "1001" });
+
+        PlaneLogic logic = new PlaneLogic();
+        logic.Init(new PlaneLogicInit { ShotEditor = "2001", RouteEditor = "2001" });
+        logic.InitShotPoint(Active("40050")[0].transform.Find("child0/ShotPoint"));
+        logic.InitShotEditor();
+        logic.InitRouteEditor();
+        Assert.Equal("2001", logic.GetPlaneLogic().RouteEditor);
+        for (int i = 0; i < 2; i++) logic.Shot_EditorControl(new Vector3(0, 12, -20));
+
+        Transform bullet = Active("1003").Single(b => b.transform.position.z < -10).transform;
+        Near(new Vector3(0, 12, -19), bullet.position);
+        mHost.Frame();
+        Assert.True(bullet.position.x > 1 && Mathf.Abs(bullet.position.z + 19) < 0.01f, bullet.position.ToString());
+    }
+
     #endregion
 
     #region M. Shot mode
@@ -202,6 +227,28 @@ public class AreaLMNTests : GameTest
         Assert.True(b1.position.z > thawed.z + 1, b1.position.ToString());
     }
 
+    [Fact]
+    public void ATapOnAFrozenPuckLeavesNothingForALaterPressOffThePucksToLaunch()
+    {
+        Transform b1 = StartShot("ShotB(1)"), a1 = b1.parent.Find("ShotA(1)");
+        b1.GetComponent<ShotPlayer>().IceStrength = 1;
+        b1.parent.parent.GetComponent<ShotSectionManager>().Init();
+        Camera cam = ShotCamera.Instance.GetComponent<Camera>();
+
+        Shoot(a1, new Vector3(-8, 0, 0)); // slides into b1 and thaws it
+        Press(cam, b1.position);
+        mHost.Command("release");
+        mHost.Wait(3);
+        Assert.False(b1.GetComponent<ShotPlayer>().InFreeze());
+        Vector3 thawed = b1.position;
+
+        Press(cam, new Vector3(10, 12, 10));
+        Press(cam, new Vector3(10, 12, 0));
+        mHost.Command("release");
+        mHost.Wait(1);
+        Assert.Equal(thawed.z, b1.position.z, 1);
+    }
+
     #endregion
 
     #region N. Level editor data
@@ -261,6 +308,26 @@ public class AreaLMNTests : GameTest
         Dictionary<string, TextClass> textBack = GameEditorData.LoadJson_TextClass();
         Assert.Equal(JsonMapper.ToJson(text.ListData), JsonMapper.ToJson(textBack["Tip"].ListData));
         Assert.Equal(7, textBack["Tip"].GetMapData()["7"].IntID);
+    }
+
+    [Fact]
+    public void TheLevelDataKeepsItsDotDecimalsOnACommaLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            mHost.Start();
+            // A unit placed in the editor is written and read back with dots.
+            UnitInfoData unit = new UnitInfoData { DMatrix = GameEditorData.GetCompress(new Vector3(1.5f, 0, 2), Vector3.zero, Vector3.one) };
+            Assert.Equal("1.5*0*2^0*0*0^1*1*1", unit.DMatrix);
+            unit.Init();
+            Assert.Equal(new Vector3(1.5f, 0, 2), unit.GetPosition());
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+
+        Assert.Equal(new Vector3(0.3f, 0, 1), CfgCollectorManager.Instance.pBulletStypeEditor["1"][1]);
+        Assert.Equal(0.5f, CfgCollectorManager.Instance.pBulletInfoEditor["1001"][0].BulletLoading);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -44,7 +45,7 @@ public class BulletStypeData
         foreach (string ss in bulletStr)
         {
             List<string> bullets = new List<string>(ss.Split('*'));
-            Vector3 mVector = new Vector3(float.Parse(bullets[0]), float.Parse(bullets[1]), float.Parse(bullets[2]));
+            Vector3 mVector = new Vector3(float.Parse(bullets[0], CultureInfo.InvariantCulture), float.Parse(bullets[1], CultureInfo.InvariantCulture), float.Parse(bullets[2], CultureInfo.InvariantCulture));
             bulletStypeList.Add(mVector);
         }
     }

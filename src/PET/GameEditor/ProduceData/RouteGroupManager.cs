@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -108,10 +109,10 @@ public class RouteInfo
         List<string> basis01List = new List<string>(basisList[0].Split('*'));
         List<string> basis02List = new List<string>(basisList[1].Split('*'));
 
-        Speed = float.Parse(basis01List[0]);
-        RouteDuration = float.Parse(basis01List[1]);
+        Speed = float.Parse(basis01List[0], CultureInfo.InvariantCulture);
+        RouteDuration = float.Parse(basis01List[1], CultureInfo.InvariantCulture);
         RouteMode = int.Parse(basis01List[2]);
         RouteModeData = int.Parse(basis01List[3]);
-        RouteDirection = new Vector3(float.Parse(basis02List[0]), float.Parse(basis02List[1]), float.Parse(basis02List[2]));
+        RouteDirection = new Vector3(float.Parse(basis02List[0], CultureInfo.InvariantCulture), float.Parse(basis02List[1], CultureInfo.InvariantCulture), float.Parse(basis02List[2], CultureInfo.InvariantCulture));
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -114,10 +115,10 @@ public class BulletInfo
 
         BulletID = basis01List[0];
         BulletIDData = basis01List[1];
-        BulletLoading = float.Parse(basis01List[2]);
+        BulletLoading = float.Parse(basis01List[2], CultureInfo.InvariantCulture);
         BulletMode = int.Parse(basis01List[3]);
         BulletModeData = int.Parse(basis01List[4]);
         ShootID = int.Parse(basis01List[5]);
-        BulletDirection = new Vector3(float.Parse(basis02List[0]), float.Parse(basis02List[1]), float.Parse(basis02List[2]));
+        BulletDirection = new Vector3(float.Parse(basis02List[0], CultureInfo.InvariantCulture), float.Parse(basis02List[1], CultureInfo.InvariantCulture), float.Parse(basis02List[2], CultureInfo.InvariantCulture));
     }
 }

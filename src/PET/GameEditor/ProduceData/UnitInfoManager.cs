@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class UnitInfoManager
@@ -93,9 +94,9 @@ public class UnitInfoData
         List<string> rotationList = new List<string>(matrixList[1].Split('*'));
         List<string> scaleList = new List<string>(matrixList[2].Split('*'));
 
-        pPosition = new Vector3(float.Parse(positionList[0]), float.Parse(positionList[1]), float.Parse(positionList[2]));
-        pRotation = new Vector4(float.Parse(rotationList[0]), float.Parse(rotationList[1]), float.Parse(rotationList[2]));
-        pScale = new Vector3(float.Parse(scaleList[0]), float.Parse(scaleList[1]), float.Parse(scaleList[2]));
+        pPosition = new Vector3(float.Parse(positionList[0], CultureInfo.InvariantCulture), float.Parse(positionList[1], CultureInfo.InvariantCulture), float.Parse(positionList[2], CultureInfo.InvariantCulture));
+        pRotation = new Vector4(float.Parse(rotationList[0], CultureInfo.InvariantCulture), float.Parse(rotationList[1], CultureInfo.InvariantCulture), float.Parse(rotationList[2], CultureInfo.InvariantCulture));
+        pScale = new Vector3(float.Parse(scaleList[0], CultureInfo.InvariantCulture), float.Parse(scaleList[1], CultureInfo.InvariantCulture), float.Parse(scaleList[2], CultureInfo.InvariantCulture));
     }
 
     public Vector3 GetPosition()

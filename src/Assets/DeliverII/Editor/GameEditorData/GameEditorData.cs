@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -631,7 +632,7 @@ public static class GameEditorData
     public static List<string> LoadJson_LoadTipList()
     {
         Dictionary<string, LoadTipData> data = LoadJson_LoadTip();
-        return new List<string>(data.Keys);
+        return data == null ? new List<string>() : new List<string>(data.Keys);
     }
 
     public static void SaveJson(Dictionary<string, LoadTipData> IDM)
@@ -1078,12 +1079,12 @@ public static class GameEditorData
         FileStream fs = new FileStream(Application.dataPath + path, FileMode.Open, FileAccess.ReadWrite);
         StreamReader sr = new StreamReader(fs);
         string str_Json = sr.ReadToEnd();
+        sr.Close();
+        fs.Close();
         if (string.IsNullOrEmpty(str_Json))
         {
             return null;
         }
-        sr.Close();
-        fs.Close();
         JsonData jd = JsonMapper.ToObject(str_Json);
         if (jd == null)
         {
@@ -1179,11 +1180,11 @@ public static class GameEditorData
     public static string GetCompress(Vector3 pos, Vector3 rot, Vector3 scale)
     {
         return
-            pos.x.ToString() + "*" + pos.y.ToString() + "*" + pos.z.ToString()
+            pos.x.ToString(CultureInfo.InvariantCulture) + "*" + pos.y.ToString(CultureInfo.InvariantCulture) + "*" + pos.z.ToString(CultureInfo.InvariantCulture)
             + "^" +
-            rot.x.ToString() + "*" + rot.y.ToString() + "*" + rot.z.ToString()
+            rot.x.ToString(CultureInfo.InvariantCulture) + "*" + rot.y.ToString(CultureInfo.InvariantCulture) + "*" + rot.z.ToString(CultureInfo.InvariantCulture)
             + "^" +
-            scale.x.ToString() + "*" + scale.y.ToString() + "*" + scale.z.ToString();
+            scale.x.ToString(CultureInfo.InvariantCulture) + "*" + scale.y.ToString(CultureInfo.InvariantCulture) + "*" + scale.z.ToString(CultureInfo.InvariantCulture);
     }
 
     public static void GetSingleData(Transform Item, ref List<UnitInfoData> list)

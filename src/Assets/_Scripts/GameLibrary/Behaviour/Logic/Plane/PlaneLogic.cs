@@ -121,7 +121,8 @@ public class PlaneLogic
     public void InitShotEditor()
     {
         BulletInfoCount = 0;
-        logicInit.ShotEditor = "1001";
+        if (string.IsNullOrEmpty(logicInit.ShotEditor))
+            logicInit.ShotEditor = "1001";
         BulletInfoList = new List<BulletInfo>();
         if (iManager == null)
             iManager = CfgCollectorManager.Instance;
@@ -136,7 +137,8 @@ public class PlaneLogic
     public void InitRouteEditor()
     {
         RouteInfoCount = 0;
-        logicInit.RouteEditor = "1001";
+        if (string.IsNullOrEmpty(logicInit.RouteEditor))
+            logicInit.RouteEditor = "1001";
         RouteInfoList = new List<RouteInfo>();
         if (iManager == null)
             iManager = CfgCollectorManager.Instance;
