@@ -116,6 +116,21 @@ public class AreaHIJTests : GameTest
         Assert.Empty(mErrors);
     }
 
+    // The seven lanes of the magma road (SceneSectionManager's ChangeModelPos) and back to three from an outer lane.
+    [Fact]
+    public void BackFromTheSevenLanesAnOuterLaneBecomesTheOuterOfTheThree()
+    {
+        Run(11);
+        Player.ChangeModelPos(Pos);
+        Swipe("right");
+        Swipe("right");
+        Assert.Equal(7.6f, Pos.x, 2);
+        Player.ChangeModelPos(Pos);
+        Swipe("left");
+        Assert.Equal(0f, Pos.x, 2);
+        Assert.Empty(mErrors);
+    }
+
     [Fact]
     public void AnObstacleAheadKillsAndTheRevivePageIsAskedForThreeSecondsLater()
     {
@@ -199,6 +214,23 @@ public class AreaHIJTests : GameTest
         float z = Pos.z;
         mHost.Wait(1);
         Assert.True(Pos.z - z > 15 && Pos.y < 0.3f && !Logic.IsStopBehavior(), "at " + Pos);
+        Assert.Empty(mErrors);
+    }
+
+    // The award wall's reward flight cancels a rocket in flight, or a cannon still on the ground, and cleans up after it.
+    [Theory]
+    [InlineData("rocket")]
+    [InlineData("cannon")]
+    public void TheRewardFlightCancelsARocketOrACannonBeforeItEnds(string powerUp)
+    {
+        Run(3);
+        if (powerUp == "rocket") Logic.CallRocket(); else Logic.CallCannon();
+        mHost.Wait(powerUp == "rocket" ? 2 : 0.5f);
+        Logic.CallRewardStatue();
+        mHost.Frame();
+        Assert.Null(GameObject.Find(powerUp == "rocket" ? "RocketProp(Clone)" : "CannonProp(Clone)"));
+        Assert.Equal(Vector3.zero, Player.pModelObj.transform.localPosition);
+        Assert.True(Player.transform.Find("WaterTrigger").gameObject.activeSelf);
         Assert.Empty(mErrors);
     }
 

@@ -1242,6 +1242,10 @@ public class SEHCharacterLogic
     private void CancelPropStatus()
     {
         ResetSuperSprint();
+        if (mRocketStatue == ERocketStatue.Idle || mRocketStatue == ERocketStatue.Jump)
+        {
+            SetRocketStatue(ERocketStatue.Down);
+        }
         if (mRocketStatue != ERocketStatue.None)
         {
             SetRocketStatue(ERocketStatue.End);
@@ -2082,7 +2086,10 @@ public class SEHCharacterLogic
                 SEHAudioManager.Instance.StopBackground();
                 SEHAudioManager.Instance.PlayAudio("background1", true, false, AudioType.BgMusic);
                 mCharacter.AllTriggerActive(true);
-                m_objCannonEff.SetActive(false);
+                if (m_objCannonEff != null)
+                {
+                    m_objCannonEff.SetActive(false);
+                }
 
                 mCannonOffset += mCannonCount;
                 mCannonTotalCount += mCannonCount;
@@ -2336,7 +2343,7 @@ public class SEHCharacterLogic
         else if (m_fCurRoadPos == m_fRandRoadPos)
         {
             m_fCurRoadPos = m_fThreeRoadPos;
-            ResetRoadPosID(m_fRandRoadPos[m_iCurRoadPosID]);
+            ResetRoadPosID(Mathf.Clamp(m_fRandRoadPos[m_iCurRoadPosID], m_fThreeRoadPos[0], m_fThreeRoadPos[2]));
         }
         if (!m_bIsMagmaRoad)
         {
@@ -3040,7 +3047,7 @@ public class SEHCharacterLogic
     {
         if (m_bIsParachute)
         {
-            mParaglidingTotalCount += pParaglidingCount;
+            mParaglidingTotalCount += mParaglidingCount;
             SetOriginParaglidingInfo();
         }
         else
