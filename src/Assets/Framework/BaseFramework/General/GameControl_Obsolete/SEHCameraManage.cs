@@ -31,6 +31,7 @@ public class SEHCameraManage : MonoBehaviour {
 	private bool m_bIsCameraMoveAngle;  //判断是否相机移动方向
 	private bool mIsChangeCameraView = false;
 	private float mCameraViewValue;
+	private float m_fViewTimeMultiple;
 	private Camera mCamera;
 
 	private bool m_bIsChangeFOV;
@@ -86,7 +87,7 @@ public class SEHCameraManage : MonoBehaviour {
 	void FixedUpdate() {
 		//镜头是否事实朝向玩家
 		if (m_bIsLookTarget) {
-			mCameraParent.transform.rotation = Quaternion.Lerp (mCameraParent.transform.rotation, Quaternion.Euler (GetLookTargetAngle ()), Time.deltaTime * 5.0f);
+			mCameraParent.transform.localRotation = Quaternion.Lerp (mCameraParent.transform.localRotation, Quaternion.Euler (GetLookTargetAngle ()), Time.deltaTime * 5.0f);
 		}
 
 		//移动摄像机
@@ -101,7 +102,7 @@ public class SEHCameraManage : MonoBehaviour {
 			}
 			//偏转
 			if (m_bIsCameraMoveAngle) {
-				mCameraParent.transform.rotation = Quaternion.Lerp (mCameraParent.transform.rotation, Quaternion.Euler (mCameraEffMoveAngle), Time.deltaTime * m_fTimeMultiple);
+				mCameraParent.transform.localRotation = Quaternion.Lerp (mCameraParent.transform.localRotation, Quaternion.Euler (mCameraEffMoveAngle), Time.deltaTime * m_fTimeMultiple);
 				if (Vector3.Distance (mCameraParent.transform.localEulerAngles, mCameraEffMoveAngle) < 0.05f) {
 					m_bIsCameraMoveAngle = false;
 				}
@@ -116,7 +117,7 @@ public class SEHCameraManage : MonoBehaviour {
 		if (mIsChangeCameraView)
 		{
 			float tempValue = mCamera.fieldOfView;
-			mCamera.fieldOfView = Mathf.Lerp(tempValue, mCameraViewValue, Time.deltaTime * m_fTimeMultiple);
+			mCamera.fieldOfView = Mathf.Lerp(tempValue, mCameraViewValue, Time.deltaTime * m_fViewTimeMultiple);
 			if (Mathf.Abs(mCamera.fieldOfView - mCameraViewValue) < 0.05f)
 			{
 				mIsChangeCameraView = false;
@@ -207,8 +208,9 @@ public class SEHCameraManage : MonoBehaviour {
 	public void StartSetCameraFieldView(float viewValue, float time = 1f)
 	{
 		mCameraViewValue = viewValue;
-		m_fTimeMultiple = time;
+		m_fViewTimeMultiple = time;
 		mIsChangeCameraView = true;
+		m_bIsChangeFOV = false;
 	}
 
 	/// <summary>
@@ -353,11 +355,13 @@ public class SEHCameraManage : MonoBehaviour {
 
 	public void SetFOV(float _fov) {
 		m_bIsChangeFOV = true;
+		mIsChangeCameraView = false;
 		m_fFOV = _fov;
 	}
 
 	public void ResetFOV() {
 		m_bIsChangeFOV = true;
+		mIsChangeCameraView = false;
 		m_fFOV = m_fCurFOV;
 	}
 

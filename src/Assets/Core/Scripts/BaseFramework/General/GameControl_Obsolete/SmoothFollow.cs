@@ -122,7 +122,8 @@ public class SmoothFollow : MonoBehaviour {
 		//改变高度
 		if (m_bIsChangeHeight) {
 			height = Mathf.Lerp(height, m_fCurHeight, Time.deltaTime * 7.0f);
-			if (m_fCurHeight == height) {
+			if (Mathf.Abs(m_fCurHeight - height) <= 0.05f) {
+				height = m_fCurHeight;
 				m_bIsChangeHeight = false;
 			}
 		}
@@ -130,7 +131,8 @@ public class SmoothFollow : MonoBehaviour {
 		//改变距离
 		if (m_bIsChangeDis) {
 			distance = Mathf.Lerp(distance, m_fCurDis, Time.deltaTime * 7.0f);
-			if (distance == m_fCurDis) {
+			if (Mathf.Abs(distance - m_fCurDis) <= 0.05f) {
+				distance = m_fCurDis;
 				m_bIsChangeDis = false;
 			}
 		}
