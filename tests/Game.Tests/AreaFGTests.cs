@@ -427,6 +427,64 @@ public class AreaFGTests : GameTest
         Assert.Equal(ESLGMood.Normal, Pd.GetSLGBase(1101).pMood);
     }
 
+    // The pet care page's cat, its effects and prop nodes live under the render root that SLGBG(Clone) sits in.
+    static Transform PetRoot() { return GameObject.Find("SLGBG(Clone)").transform.parent; }
+
+    [Fact]
+    public void PetCareEnteredAgainOrOnAnotherCatKeepsOneSetOfEffectsAndPropsAndPlaysItsCare()
+    {
+        Title();
+        Pd.AddAll(2101, 1);
+        Pd.AddAll(20005, 10);
+        Pd.SetSLGBase(new SLGBase(2101, ESLGMood.Dirty, 0));
+        Pd.SetRoleStatueDate(2101);
+        Tap("RCStartPanel/BtnStart");
+        mHost.Wait(3.2f);
+        Tap("BtnSLG");
+        Transform root = PetRoot();
+        int effects = root.Find("Effect").childCount;
+        Tap("SLGUIInfo/BtnBack");
+        Tap("BtnSLG");
+        Assert.Equal(effects, root.Find("Effect").childCount);
+
+        Tap("SLGUIInfo/BtnBack");
+        mHost.Wait(0.5f);
+        Tap("CommonBtn/BtnRight");
+        Tap("RCRolePanel/BtnClose");
+        Tap("BtnSLG");
+        int nodes = 0;
+        foreach (Transform t in root) if (t.name == "SLGProp") nodes++;
+        Assert.Equal(1, nodes);
+        Animator cat = root.Find("Idle/2101/2101").GetComponent<Animator>();
+        Assert.True(cat.GetCurrentAnimatorStateInfo(0).IsName("Dirty1"));
+        Tap("BtnShower");
+        Assert.True(cat.GetCurrentAnimatorStateInfo(0).IsName("Shower"));
+        Assert.Equal(1, root.Find("SLGProp/SLGBath").childCount);
+
+        // Another animation before the tub's 5.5 s are up, called as SLGPanel calls it.
+        GameObject.Find("SLGRoleManager").GetComponent<SLGRoleManager>().PlayerAnimTransition();
+        mHost.Wait(6);
+        Assert.Equal(0, root.Find("SLGProp/SLGBath").childCount);
+    }
+
+    [Fact]
+    public void PetCareOfACatWhoseEffectsLackItsMoodsEffectStillPlaysTheMood()
+    {
+        RCSLGEffectData row = ConfigDataT<RCSLGEffectData>.dataMap[1101];
+        List<string> effects = row.effect;
+        row.effect = effects.FindAll(e => !e.EndsWith("_Hunger1"));
+        try
+        {
+            Menu();
+            Pd.SetSLGBase(new SLGBase(1101, ESLGMood.Hungry, 0));
+            Tap("BtnSLG");
+            mHost.Wait(7);
+            Assert.True(IsShown<SLGPanel>());
+            Assert.True(PetRoot().Find("Idle/1101_1/1101").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Hunger1"));
+        }
+        finally { row.effect = effects; }
+    }
+
     // Nothing in the menu opens the scene-unlock page (RCUILogic only preloads it): opened here as a caller would, with
     // SetAction when a scene can be unlocked.
     [Fact]

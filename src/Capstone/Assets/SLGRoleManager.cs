@@ -52,6 +52,9 @@ public class SLGRoleManager : MonoBehaviour
 
 	private void ResetPropTrans ()
 	{
+		if (mSLGPropTrans != null) {
+			Destroy (mSLGPropTrans.gameObject);
+		}
 		mSLGPropTrans = null;
 		mSLGBathTrans = null;
 		mSLGFeedTrans = null;
@@ -82,6 +85,8 @@ public class SLGRoleManager : MonoBehaviour
 		if (mIdleUnit == null) {
 			return;
 		}
+		// 先显示: 换上的模型在隐藏时取不到它的Animator
+		ShowIdle ();
 		if (mRoleName != roleName) {
 			RecycleEffect ();
 			if (mEffectTrans != null) {
@@ -99,8 +104,9 @@ public class SLGRoleManager : MonoBehaviour
 			CreateSLGPropNode ();
 		}
 	
-		CreateSelfEffects ();
-		ShowIdle ();
+		if (mEffectTrans == null) {
+			CreateSelfEffects ();
+		}
 	}
 
 	private void RecycleEffect ()
@@ -169,7 +175,8 @@ public class SLGRoleManager : MonoBehaviour
 		case "1101":
 			Transform v = mIdleUnit.pIdleTrans.GetChild (0).FindChild ("Bip001/Bip001 Pelvis/Bone001/Bone002/Bone003/Bone004/Bone005");
 			if (v != null && mEffectTrans != null) {
-				m1101BoneEffect = mEffectTrans.FindChild ("Escence_03_1101_Happy1_Bone005(Clone)").gameObject;
+				Transform bone = mEffectTrans.FindChild ("Escence_03_1101_Happy1_Bone005(Clone)");
+				m1101BoneEffect = bone != null ? bone.gameObject : null;
 				if (m1101BoneEffect != null) {
 					m1101BoneEffect.transform.SetParent (v);
 					m1101BoneEffect.transform.localPosition = Vector3.zero;
@@ -460,9 +467,9 @@ public class SLGRoleManager : MonoBehaviour
 		if (mEffectTrans == null) {
 			return;
 		}
-		GameObject go = mEffectTrans.FindChild (name).gameObject;
+		Transform go = mEffectTrans.FindChild (name);
 		if (go != null) {
-			go.SetActive (true);
+			go.gameObject.SetActive (true);
 		}
 		HideEffect (name, hideTime);
 	}
@@ -475,9 +482,9 @@ public class SLGRoleManager : MonoBehaviour
 	private IEnumerator DealyHideEffect (string name, float time)
 	{
 		yield return new WaitForSeconds (time);
-		GameObject go = mEffectTrans.FindChild (name).gameObject;
+		Transform go = mEffectTrans.FindChild (name);
 		if (go != null) {
-			go.SetActive (false);
+			go.gameObject.SetActive (false);
 		}
 	}
 
@@ -504,6 +511,7 @@ public class SLGRoleManager : MonoBehaviour
 		StopAllCoroutines ();
 		HideNodeEffect ();
 		HideBoneEffect ();
+		RecycleProp ();
 	}
 
 	private void HideNodeEffect ()
@@ -521,6 +529,20 @@ public class SLGRoleManager : MonoBehaviour
 	{
 		if (m1101BoneEffect != null) {
 			m1101BoneEffect.SetActive (false);
+		}
+	}
+
+	// 停掉协程后, 回收还挂着的道具
+	private void RecycleProp ()
+	{
+		if (mSLGPropTrans == null) {
+			return;
+		}
+		for (int i = 0, max = mSLGPropTrans.childCount; i < max; i++) {
+			Transform node = mSLGPropTrans.GetChild (i);
+			for (int j = 0, count = node.childCount; j < count; j++) {
+				SceneResourceManager.Instance.Recycle (node.GetChild (0).gameObject);
+			}
 		}
 	}
 
