@@ -248,6 +248,8 @@ public class SLGPanel : UIBoxBase
         var name = pd.pInGameModelName;
         SEHAudioManager.Instance.StopAudio(ConfigDataT<RCRoleInfoData>.dataMap[name].badAudio1);
         SEHAudioManager.Instance.StopAudio(ConfigDataT<RCRoleInfoData>.dataMap[name].goodAudio1);
+        SEHAudioManager.Instance.StopAudio(ConfigDataT<RCRoleInfoData>.dataMap[name].badAudio2);
+        SEHAudioManager.Instance.StopAudio(ConfigDataT<RCRoleInfoData>.dataMap[name].goodAudio2);
     }
 
     protected override void OnHide()
