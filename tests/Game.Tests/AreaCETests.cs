@@ -152,8 +152,9 @@ public class AreaCETests : GameTest
         mHost.Start();
         mHost.Wait(3);
         int done = 0;
+        var listener = new Listener();
 
-        new ShowRCGetPanel().Init(new Dictionary<int, int> { { 20004, 500 }, { 20005, 10 } }, "", "hdjl", null, ok => done++);
+        new ShowRCGetPanel().Init(new Dictionary<int, int> { { 20004, 500 }, { 20005, 10 } }, "", "hdjl", listener, ok => done++);
         mHost.Frame();
 
         string screen = mHost.Screen();
@@ -166,10 +167,11 @@ public class AreaCETests : GameTest
         mHost.Wait(0.3f);
         Assert.False(GS.GetUIPage<RCGetPanel>().pIsShow);
         Assert.Equal(1, done);
+        Assert.Equal("finish;", listener.heard);
         Assert.Equal(1f, Time.timeScale);
 
         // shown again with one item: only that one is listed; its button closes it at once, telling the listener
-        var listener = new Listener();
+        listener = new Listener();
         new ShowRCGetPanel().Init(new Dictionary<int, int> { { 20004, 7 } }, "", "Title", listener);
         mHost.Frame();
         Assert.Contains("\"7\"", mHost.Screen());

@@ -167,6 +167,10 @@ public class RCGetPanel : UIBoxBase {
     {
         panelHideTimer.Stop();
         panelHideTimer.Destroy();
+        if (mGetPropContextInfo != null && mGetPropContextInfo.mListener != null)
+        {
+            mGetPropContextInfo.mListener.onFinish();
+        }
         Hide();
     }
     #endregion
