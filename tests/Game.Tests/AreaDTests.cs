@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,21 @@ public class AreaDTests : GameTest
         Assert.Equal(3, pd.pSignCount);
         Assert.True(pd.pIsFinishGuide);
         Assert.True(pd.GetRoleHouseShopUnLock(1101, 2));
+    }
+
+    // A save the game cannot read (one field that does not convert) is kept aside before the new player's first save.
+    [Fact]
+    public void AnUnreadableSaveIsKeptBeforeTheNewPlayersSave()
+    {
+        string path = Path.Combine(Application.persistentDataPath, "RCPlayerData.json");
+        string save = "{\"mPropDic\":{\"20004\":1500},\"mGameCount\":\"five\"}";
+        File.WriteAllText(path, save);
+
+        RCPlayerData.Load();
+        RCPlayerData.Instance.Save();
+
+        Assert.Equal(0, RCPlayerData.Instance.GetPropNum(20004));
+        Assert.Equal(save, File.ReadAllText(path + ".bak"));
     }
 
     [Fact]

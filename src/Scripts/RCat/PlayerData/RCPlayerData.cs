@@ -115,7 +115,8 @@ public class RCPlayerData
             }
             catch (Exception e)
             {
-                Debug.LogError("RCPlayerData: can not read " + path + ": " + e.Message);
+                Debug.LogError("RCPlayerData: can not read " + path + " (kept as " + path + ".bak): " + e.Message);
+                File.Copy(path, path + ".bak", true);
                 pd = new RCPlayerData();
             }
         }
