@@ -37,8 +37,9 @@ public class RenderIdleUnit
     // 清掉已有模型, 模型节点放在相机前方depth处
     public void ClearIdles(float depth)
     {
-        foreach (Transform child in mIdleTrans)
+        for (int i = mIdleTrans.childCount - 1; i >= 0; i--)
         {
+            Transform child = mIdleTrans.GetChild(i);
             child.SetParent(null);
             Object.Destroy(child.gameObject);
         }
