@@ -425,7 +425,7 @@ public class RCMainPanel : UIBoxBase, IUpdateInfo
         DateTime preDTime = pd.GetRoleStatueDate(pd.pInGameModelName);
         SLGBase tempSlg = pd.GetSLGBase(pd.pInGameModelName);//角色数据
         DateTime nowTime = DateTime.Now;
-        if(preDTime.DayOfYear<nowTime.DayOfYear ||
+        if(preDTime.Date<nowTime.Date ||
             Math.Abs(preDTime.Hour-nowTime.Hour)>1 ||
             (Math.Abs(preDTime.Hour - nowTime.Hour) == 1 && preDTime.Minute<=nowTime.Minute))
         {

@@ -149,7 +149,7 @@ public class RCAchiPanel : UIBoxBase
     {
         Vector2 vector  = this.mContentTrans.sizeDelta;
         float count = this.mAchiItemList.Count / 2f;
-        int row = count % 2 > 0 ? (int)count + 1 : (int)count;
+        int row = count % 1 > 0 ? (int)count + 1 : (int)count;
         const float OFFSET = 60f;
         vector.y = (row * this.mGrid.cellSize.y) + ((row - 1) * this.mGrid.spacing.y) + this.mGrid.padding.top + OFFSET;
         this.mContentTrans.sizeDelta = vector;

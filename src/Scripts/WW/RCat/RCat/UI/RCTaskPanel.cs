@@ -234,7 +234,7 @@ public class RCTaskPanel : UIBoxBase
     private void LightFinish(UITweenerBase ui)
     {
         mLightEffectObj.SetActive(false);
-        string str = "yefw";
+        string str = "ysfw";
         if (mOpenSceneID == 2)
         {
             str = "qcxz";

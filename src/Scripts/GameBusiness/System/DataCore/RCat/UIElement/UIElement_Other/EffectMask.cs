@@ -37,6 +37,12 @@ public class EffectMask : MonoBehaviour {
         }
     }
 
+    private void OnDestroy() {
+        foreach(Material m in mMaterial) {
+            Destroy(m);
+        }
+    }
+
     private void SetClip(Vector2 value) {
         if(mMask2D == null) {
             return;

@@ -401,7 +401,7 @@ public class UIAchiInfo : UIElement
         }
         else
         {
-            mScroll.verticalNormalizedPosition = Mathf.Abs(mLayoutList[rank].GetComponent<RectTransform>().anchoredPosition.y) / mViewTrans.sizeDelta.y;
+            mScroll.verticalNormalizedPosition = 1 - Mathf.Abs(mLayoutList[rank].GetComponent<RectTransform>().anchoredPosition.y) / mViewTrans.sizeDelta.y;
         }
     }
 
