@@ -227,6 +227,10 @@ public class AreaHIJTests : GameTest
         GameObject shield = Player.transform.Find("20003").gameObject;
         mHost.Wait(5.2f);
         Assert.True(shield == null);
+        GameObject flash = SEHEffectManage.Instance.CreateEffect("EUI_00_09", SEHEffectType.UI);
+        SEHEffectManage.Instance.ClearAssignEffect(flash, SEHEffectType.UI);
+        mHost.Frame();
+        Assert.True(flash == null);
 
         Assert.True(mHost.Tap("RCGamePanel/BtnPause"));
         Assert.True(mHost.Tap("BtnQuit"));

@@ -55,7 +55,7 @@ public class SEHEffectManage
         GameObject Eff = null;
         List<GameObject> m_EffLst = new List<GameObject>();
 
-        m_EffLst = m_lstEffectGame;
+        m_EffLst = _effType == SEHEffectType.UI ? m_lstEffectUI : m_lstEffectGame;
         //遍历物体列表 找到相应的特效 并配置参数 返回
         int nDestoryObjIndex = -1;
         for (int i = 0; i < m_EffLst.Count; i++)
@@ -96,7 +96,7 @@ public class SEHEffectManage
 
             Eff = Object.Instantiate(eff) as GameObject;
             Eff.name = _name;
-            m_lstEffectGame.Add(Eff);
+            m_EffLst.Add(Eff);
         }
 
         Eff.SetActive(true);
