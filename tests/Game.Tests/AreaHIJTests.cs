@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -303,6 +305,34 @@ public class AreaHIJTests : GameTest
             Assert.True(Pos.y > -0.1f && !Logic.IsPlayerDie());
         }
         Assert.Equal("30012 30001 30002 30003 30004 30005 30006", string.Join(" ", spawned.Values));
+        Assert.Empty(mErrors);
+    }
+
+    // The lightmap data writes its offsets with dots; a device whose locale writes decimals with a comma reads them alike.
+    [Fact]
+    public void OnACommaLocaleTheRoadsTakeTheLightmapOffsetsOfTheData()
+    {
+        string resources = Path.Combine(Application.dataPath, "Resources");
+        List<string> files = new List<string>(), maps = new List<string>();
+        foreach (string file in Directory.GetFiles(resources, "*", SearchOption.AllDirectories))
+        {
+            string name = Path.GetRelativePath(resources, file);
+            files.Add(name);
+            if (name.StartsWith("Data/Json/LightMapJson")) maps.AddRange(new[] { name, File.ReadAllText(file).Replace("1|1|0|0", "0.5|0.5|0.25|0.75") });
+        }
+        UseAssets(files.ToArray(), maps.ToArray());
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Run(11);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        foreach (GameObject road in Active<RoadBase>())
+            Assert.Equal(new Vector4(0.5f, 0.5f, 0.25f, 0.75f), road.GetComponentInChildren<MeshRenderer>().lightmapScaleOffset);
         Assert.Empty(mErrors);
     }
 

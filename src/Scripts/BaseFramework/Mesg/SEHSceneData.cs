@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Scene <br />
@@ -38,7 +39,7 @@ public class SEHSceneData : ConfigDataT<SEHSceneData>
                 float[] arr = new float[lstTemp.Length];
                 for (int i = 0; i < lstTemp.Length; i++)
                 {
-                    arr[i] = float.Parse(lstTemp[i]);
+                    arr[i] = float.Parse(lstTemp[i], CultureInfo.InvariantCulture);
                 }
                 mLstChangeRoadTime = new List<float>(arr);
             }
@@ -61,7 +62,7 @@ public class SEHSceneData : ConfigDataT<SEHSceneData>
                 float[] arr = new float[lstTemp.Length];
                 for (int i = 0; i < lstTemp.Length; i++)
                 {
-                    arr[i] = float.Parse(lstTemp[i]);
+                    arr[i] = float.Parse(lstTemp[i], CultureInfo.InvariantCulture);
                 }
                 mLstPlayerAddDis = new List<float>(arr);
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 // 路面: 按天空样式(白天/黄昏/晚上)设置子节点的灯光贴图
@@ -24,7 +25,7 @@ public class RoadBase : MonoBehaviour
                 {
                     string[] offset = data[renderer.name].lightMapOffset.Split('|');
                     renderer.lightmapIndex = data[renderer.name].lightMapID;
-                    renderer.lightmapScaleOffset = new Vector4(float.Parse(offset[0]), float.Parse(offset[1]), float.Parse(offset[2]), float.Parse(offset[3]));
+                    renderer.lightmapScaleOffset = new Vector4(float.Parse(offset[0], CultureInfo.InvariantCulture), float.Parse(offset[1], CultureInfo.InvariantCulture), float.Parse(offset[2], CultureInfo.InvariantCulture), float.Parse(offset[3], CultureInfo.InvariantCulture));
                 }
             }
         }
