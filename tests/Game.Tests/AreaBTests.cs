@@ -20,6 +20,20 @@ public class AreaBTests : GameTest
         Assert.True(GameStateManager.Instance.pCurrentGS.GetUIPage<RCGamePanel>().pIsShow);
     }
 
+    [Fact]
+    public void CancellingTheSlowToNormalFadeOutsideAPauseRunsAtNormalSpeed()
+    {
+        RCPlayerData.Instance.pIsFinishGuide = true;
+        RCPlayerData.Instance.Save();
+        mHost.Start();
+        mHost.Wait(3);
+        TimeManager.Instance.SlowCrossNormal();
+        mHost.Frame();
+        TimeManager.Instance.CancelSlowCrossNormal();
+        mHost.Wait(1);
+        Assert.Equal(1, Time.timeScale);
+    }
+
     class ProbeState : GameState
     {
         public static readonly List<string> Calls = new List<string>();

@@ -211,6 +211,10 @@ public class TimeManager : SystemBase
             if (mLastTimeScale > 0f)
             {
                 mLastTimeScale = 1f;
+                if (!mIsPauseGame)
+                {
+                    Time.timeScale = mLastTimeScale;
+                }
             }
         }
     }
