@@ -19,6 +19,7 @@ public class RCGamePanel : UIBoxBase
     private UIText mAwardCount;
     private Transform mEffectTrans;
     private string mPropName;
+    private Coroutine mAwardHide;
 
     public int pCoinCount { get; private set; }
     public int pDistanceCount { get; private set; }
@@ -112,7 +113,11 @@ public class RCGamePanel : UIBoxBase
         mAward.SetSprit(ObjectLoader.GetSpriteBySpriteHolder(string.Format(ImagePathDef.GETPAENLPATH, itemID)));
         mAwardCount.SetText(itemCount);
         mAward.Show();
-        StartCoroutine(DealyHide(mAward.gameObject, mAwardTime));
+        if (mAwardHide != null)
+        {
+            StopCoroutine(mAwardHide);
+        }
+        mAwardHide = StartCoroutine(DealyHide(mAward.gameObject, mAwardTime));
     }
 
     public void DisplayUIPickCoinEft()

@@ -63,9 +63,7 @@ public class SEHGameBeginManage : MonoBehaviour
 			case EGameBeginStatus.Wait:
 				if (m_fTime >= 12) {
 					SetStatus(EGameBeginStatus.MovePlayer);
-				}
-
-				if (SEHCharacterManager.Instance.pPlayer.pCharacterAnim.ResetStartTo()) {
+				} else if (SEHCharacterManager.Instance.pPlayer.pCharacterAnim.ResetStartTo()) {
 					SetStatus(EGameBeginStatus.MovePlayer);
 				}
 				break;
