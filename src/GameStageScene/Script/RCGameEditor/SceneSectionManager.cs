@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ZALTARIOCharacterManager = SEHCharacterManager;
-using ZALTARIOCameraManage = SEHCameraManage;
-using ZALTARIOAudioManager = SEHAudioManager;
 
 public class SceneSectionManager : MonoBehaviour
 {
@@ -264,13 +261,13 @@ public class SceneSectionManager : MonoBehaviour
             return;
         }
 
-        if (ZALTARIOCharacterManager.Instance.pPlayer == null)
+        if (SEHCharacterManager.Instance.pPlayer == null)
         {
             return;
         }
         
-        RolePosition = ZALTARIOCharacterManager.Instance.pPlayer.transform.position;
-        RoleState = ZALTARIOCharacterManager.Instance.pPlayer.pCharacterLogic.GetSkill();
+        RolePosition = SEHCharacterManager.Instance.pPlayer.transform.position;
+        RoleState = SEHCharacterManager.Instance.pPlayer.pCharacterLogic.GetSkill();
 
         if (SpaceSectionFlag)
         {
@@ -339,16 +336,16 @@ public class SceneSectionManager : MonoBehaviour
 
         CommonRolePosition = this.RolePosition;
 
-        ZALTARIOAudioManager.Instance.StopBackground();
-        ZALTARIOAudioManager.Instance.PlayAudio("Background_dilao", true, false, AudioType.BgMusic);
+        SEHAudioManager.Instance.StopBackground();
+        SEHAudioManager.Instance.PlayAudio("Background_dilao", true, false, AudioType.BgMusic);
 
-        ZALTARIOCharacterManager.Instance.SetPlayInfoInSpace();
+        SEHCharacterManager.Instance.SetPlayInfoInSpace();
 
-        ZALTARIOCharacterManager.Instance.pPlayer.ChangeModelPos(SpaceRolePosition,true);
+        SEHCharacterManager.Instance.pPlayer.ChangeModelPos(SpaceRolePosition,true);
 
         SkyBoxLogic.Instance.SetSkyHeight(TheGlobalVariable.SpaceHeight);
 
-        ZALTARIOCameraManage.Instance.SetCameraHeight(TheGlobalVariable.SpaceHeight);
+        SEHCameraManage.Instance.SetCameraHeight(TheGlobalVariable.SpaceHeight);
     }
 
     public void Prepare_Section(int baseData)
@@ -364,14 +361,14 @@ public class SceneSectionManager : MonoBehaviour
 
         CommonRolePosition = this.RolePosition;
 
-        ZALTARIOAudioManager.Instance.StopBackground();
-        ZALTARIOAudioManager.Instance.PlayAudio("Background_dilao", true, false, AudioType.BgMusic);
+        SEHAudioManager.Instance.StopBackground();
+        SEHAudioManager.Instance.PlayAudio("Background_dilao", true, false, AudioType.BgMusic);
               
-        ZALTARIOCharacterManager.Instance.SetPlayInfoInSpace();
+        SEHCharacterManager.Instance.SetPlayInfoInSpace();
 
-        ZALTARIOCharacterManager.Instance.pPlayer.ChangeModelPos(SpaceRolePosition, false);
+        SEHCharacterManager.Instance.pPlayer.ChangeModelPos(SpaceRolePosition, false);
 
-        ZALTARIOCameraManage.Instance.SetCameraHeight(TheGlobalVariable.SpaceHeight);
+        SEHCameraManage.Instance.SetCameraHeight(TheGlobalVariable.SpaceHeight);
 
         RandomPropFlag = false;
 
@@ -384,15 +381,15 @@ public class SceneSectionManager : MonoBehaviour
         SpaceSectionLogic.Instance.ClearSectionLogic();
         CommonSectionLogic.Instance.Init(0,0);
 
-        ZALTARIOAudioManager.Instance.StopBackground();
-        ZALTARIOAudioManager.Instance.PlayAudio("background1", true, false, AudioType.BgMusic);
+        SEHAudioManager.Instance.StopBackground();
+        SEHAudioManager.Instance.PlayAudio("background1", true, false, AudioType.BgMusic);
 
-        ZALTARIOCharacterManager.Instance.SetPlayInfoOutSpace();
-        ZALTARIOCharacterManager.Instance.pPlayer.ChangeModelPos(this.CommonRolePosition, true);
+        SEHCharacterManager.Instance.SetPlayInfoOutSpace();
+        SEHCharacterManager.Instance.pPlayer.ChangeModelPos(this.CommonRolePosition, true);
 
         SkyBoxLogic.Instance.SetSkyHeight(0);
         
-        ZALTARIOCameraManage.Instance.SetCameraHeight(0);
+        SEHCameraManage.Instance.SetCameraHeight(0);
 
         SpaceSectionFlag = false;
     }
@@ -403,19 +400,19 @@ public class SceneSectionManager : MonoBehaviour
         SubwaySectionLogic.Instance.ClearSectionLogic();
         CommonSectionLogic.Instance.Init(0, 0);
 
-        ZALTARIOAudioManager.Instance.StopBackground();
-        ZALTARIOAudioManager.Instance.PlayAudio("background1", true, false, AudioType.BgMusic);
+        SEHAudioManager.Instance.StopBackground();
+        SEHAudioManager.Instance.PlayAudio("background1", true, false, AudioType.BgMusic);
 
-        ZALTARIOCharacterManager.Instance.SetPlayInfoOutSpace();
-        ZALTARIOCharacterManager.Instance.pPlayer.ChangeModelPos(this.CommonRolePosition +new Vector3(0,0,15) , false);
+        SEHCharacterManager.Instance.SetPlayInfoOutSpace();
+        SEHCharacterManager.Instance.pPlayer.ChangeModelPos(this.CommonRolePosition +new Vector3(0,0,15) , false);
 
         SkyBoxLogic.Instance.SetSkyHeight(0);
 
-        ZALTARIOCameraManage.Instance.SetCameraHeight(0);
+        SEHCameraManage.Instance.SetCameraHeight(0);
 
         AwardSectionFlag = false;
 
-        ZALTARIOCameraManage.Instance.ShowAwardSpaceSpeedLine(false);
+        SEHCameraManage.Instance.ShowAwardSpaceSpeedLine(false);
 
         TaskCalManager.Instance.SetTaskRestore();
     }
