@@ -336,8 +336,8 @@ public class AreaLMNTests : GameTest
         UseDataCopy();
         Directory.CreateDirectory(Application.dataPath + "/Scripts/LoadJsonManage");
         LoadJsonManage.Save();
-        var saved = new JJJData();
-        var back = (JJJJData)LoadJsonManage.Load(new JJJJData(), "../Scripts/LoadJsonManage/LoadJsonManage");
+        var saved = new JsonSaveData();
+        var back = (JsonLoadData)LoadJsonManage.Load(new JsonLoadData(), "../Scripts/LoadJsonManage/LoadJsonManage");
         Assert.Equal(saved.strName, back.strName);
         Assert.Equal(JsonMapper.ToJson(saved.lstName), JsonMapper.ToJson(back.lstName));
         Assert.Null(back.lstName2);

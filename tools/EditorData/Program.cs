@@ -59,10 +59,10 @@ public static class Program
         // LoadJsonManage.Save writes its sample data; Load reads it back into the reading class.
         Directory.CreateDirectory(Application.dataPath + "/Scripts/LoadJsonManage");
         LoadJsonManage.Save();
-        JJJData saved = new JJJData();
+        JsonSaveData saved = new JsonSaveData();
         sChecks.Add(() =>
         {
-            JJJJData back = LoadJsonManage.Load(new JJJJData(), "../Scripts/LoadJsonManage/LoadJsonManage") as JJJJData;
+            JsonLoadData back = LoadJsonManage.Load(new JsonLoadData(), "../Scripts/LoadJsonManage/LoadJsonManage") as JsonLoadData;
             return Report("LoadJsonManage", back.strName == saved.strName && back.iCount == saved.iCount && back.xinge == saved.xinge
                 && JsonMapper.ToJson(back.lstName) == JsonMapper.ToJson(saved.lstName), back.lstName.Count + " list items");
         });

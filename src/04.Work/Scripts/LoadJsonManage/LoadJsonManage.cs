@@ -8,7 +8,7 @@ using LitJson;
 public class LoadJsonManage {
     #region 数据保存
     public static void Save() {
-        JJJData _Data = new JJJData();
+        JsonSaveData _Data = new JsonSaveData();
         string _StrJson = JsonMapper.ToJson(_Data); 
         Debug.LogError("strJson = " + _StrJson);
         FileStream _FileStream = new FileStream(Application.dataPath + "/Scripts/LoadJsonManage/LoadJsonManage.txt", FileMode.Create, FileAccess.Write);
@@ -112,13 +112,13 @@ public class LoadJsonManage {
 }
 
 //数据保存
-public class JJJData {
+public class JsonSaveData {
     public string strName;
     public int iCount;
     public float xinge;
     public List<ListUesData> lstName;
 
-    public JJJData() {
+    public JsonSaveData() {
         strName = "XXXXXXXX";
         List<ListUesData> _Test = new List<ListUesData>();
         _Test.Add(new ListUesData());
@@ -133,8 +133,8 @@ public class ListUesData {
 }
 
 //数据读取属性
-public class JJJJData {
-    public JJJJData() { }
+public class JsonLoadData {
+    public JsonLoadData() { }
     public string strName { get; set; }
     public int iCount { get; set; }
     public float xinge { get; set; }
