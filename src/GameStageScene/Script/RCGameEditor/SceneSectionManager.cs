@@ -631,7 +631,7 @@ public class SectionData
 
 	public void ChangeToWaterSection()
 	{
-		LevelScene = GetLevelListScene(LevelIDScene[3.ToString()].Grammar);
+		LevelScene = GetLevelListScene(LevelIDScene[WaterLevel.ToString()].Grammar);
 	}
     public void RecoverLevelScene()
     {
@@ -808,21 +808,21 @@ public class SectionData
         RCPlayerData playerData = RCPlayerData.Instance;
         switch (curSectionStyle)
         {
-            case 0:
+            case NormalLevel:
                 playerData.pSection++;
                 if (playerData.pSection >= this.LevelScene.Count)
                 {
                     playerData.pSection = 0;
                 }
                 break;
-            case 1:
+            case SkyLevel:
                 playerData.pSpaceSection++;
                 if (playerData.pSpaceSection >= this.LevelScene.Count)
                 {
                     playerData.pSpaceSection = 0;
                 }
                 break;
-            case 2:
+            case SubwayLevel:
                 playerData.pSubwaySection++;
                 if (playerData.pSubwaySection >= this.LevelScene.Count)
                 {
