@@ -28,7 +28,7 @@ public class AniShotBase : AniBase {
     /// <summary>
     /// 弹力
     /// </summary>
-    float strengthV3 = 0;
+    float shotStrength = 0;
 
     /// <summary>
     /// 刚体
@@ -77,7 +77,7 @@ public class AniShotBase : AniBase {
     public override void Init()
     {
         base.Init();
-        strengthV3 = 0;
+        shotStrength = 0;
         curStillEffectTime = 0;
 
         rbody = transform.GetComponent<Rigidbody>();
@@ -96,7 +96,7 @@ public class AniShotBase : AniBase {
     {
         base.SetNormalizedStrength(normalized, strength);
         
-        strengthV3 = strength;
+        shotStrength = strength;
 
         rbody.velocity = normalized * strength;
         SetReverseVector();
