@@ -3013,8 +3013,7 @@ public class SEHCharacterLogic
 
     public void Resume()
     {
-        int tmp = curSkill & ~(1 << (int)RoleSkills.PauseGame);
-        curSkill = tmp;
+        curSkill = curSkill & ~(1 << (int)RoleSkills.PauseGame);
     }
     #endregion
 

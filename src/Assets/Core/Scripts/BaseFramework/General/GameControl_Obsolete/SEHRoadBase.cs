@@ -68,9 +68,7 @@ public class SEHRoadBase : MonoBehaviour {
 	#region 内部函数
 	private Vector4 StringToVector4(string _pos) {
 		string[] temp = _pos.Split ('|');
-		Vector4 tempPos = new Vector4 (float.Parse(temp [0], CultureInfo.InvariantCulture), float.Parse(temp [1], CultureInfo.InvariantCulture), float.Parse(temp [2], CultureInfo.InvariantCulture), float.Parse (temp [3], CultureInfo.InvariantCulture));
-
-		return tempPos;
+		return new Vector4 (float.Parse(temp [0], CultureInfo.InvariantCulture), float.Parse(temp [1], CultureInfo.InvariantCulture), float.Parse(temp [2], CultureInfo.InvariantCulture), float.Parse (temp [3], CultureInfo.InvariantCulture));
 	}
 	#endregion
 }
