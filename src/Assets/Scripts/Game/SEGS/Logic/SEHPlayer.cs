@@ -68,7 +68,7 @@ public class SEHPlayer : SEHCharacterLogic
     {
         base.EatCoinEff();
 
-        if (mRewardStatue != 0)
+        if (mRewardStatue != ERewardStatue.None)
         {
             SEHAudioManager.Instance.PlayAudio("coin1", false, true);
         }
