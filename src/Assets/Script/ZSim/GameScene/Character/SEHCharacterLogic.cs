@@ -1741,7 +1741,7 @@ public class SEHCharacterLogic
 
             mDieType = _dieType;
             mCurVelocity = Vector3.zero;
-            bool magatiles = false;
+            bool moveCamera = false;
             if (mDieType == EDieType.Fly)
             {
                 SetBehaviorStatus(ESEHCharacterMotion.Die2);
@@ -1772,7 +1772,7 @@ public class SEHCharacterLogic
                 ActiveDieEff(true);
                 SetBehaviorStatus(ESEHCharacterMotion.Die1);
                 SEHAudioManager.Instance.PlayAudio("crash", false, true, AudioType.Sound);
-                magatiles = true;
+                moveCamera = true;
             }
             mCharacter.pModelObj.transform.eulerAngles = Vector3.zero;
             mCharacter.AllTriggerActive(false);
@@ -1797,7 +1797,7 @@ public class SEHCharacterLogic
                 SEHAudioManager.Instance.StopAudio("xiahua");
                 SEHAudioManager.Instance.StopAudio(mCharacter.pCharacterAloneData.HeadBackAuido);
             }
-            if (magatiles)
+            if (moveCamera)
             {
                 SEHCameraManage.Instance.StartCameraMove(true, new Vector3(0f, -2.28f, -0.82f), true, new Vector3(24f, 0f, 0f), 1.5f);
             }
