@@ -90,14 +90,14 @@ public class RCMainScene : UIBoxBase
 
         if(mRoleManager == null)
         {
-            GameObject gameObject1 = new GameObject("CJRoleManager");
-        gameObject1.transform.localPosition = Vector3.zero;
-        gameObject1.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
-        gameObject1.transform.localScale = Vector3.one;
-        mRoleManager = gameObject1.AddComponent<CJRoleManage>();
+            GameObject roleManagerGO = new GameObject("CJRoleManager");
+        roleManagerGO.transform.localPosition = Vector3.zero;
+        roleManagerGO.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
+        roleManagerGO.transform.localScale = Vector3.one;
+        mRoleManager = roleManagerGO.AddComponent<CJRoleManage>();
         mRoleManager.Init();
         
-            gameObject1.transform.localScale = Vector3.one;
+            roleManagerGO.transform.localScale = Vector3.one;
         }
     }
     
