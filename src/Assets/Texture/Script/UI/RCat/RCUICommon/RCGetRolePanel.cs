@@ -16,7 +16,7 @@ public class RCGetRolePanel : UIBoxBase
     public Timer panelHideTimer;
     private IOnGetRewardFinish mListener;
     private System.Action<bool> SAction;
-    private List<int> x_list=new List<int>();
+    private List<int> mRoleList=new List<int>();
     #endregion
 
     /// <summary>
@@ -74,7 +74,7 @@ public class RCGetRolePanel : UIBoxBase
 		{
             return;
 		}
-        if (x_list.Count>0)
+        if (mRoleList.Count>0)
         {
             return;
         }
@@ -92,14 +92,14 @@ public class RCGetRolePanel : UIBoxBase
     {
         panelHideTimer.Stop();
         panelHideTimer.Destroy();
-        if (x_list.Count > 0)
+        if (mRoleList.Count > 0)
         {
             if (automaticHideTime != 0)
             {
                 panelHideTimer = Timer.CreateTimer(automaticHideTime, panelHideAction, null);
                 panelHideTimer.Start();
             }
-            setparam(GiftIndex, x_list, mListener,SAction);
+            setparam(GiftIndex, mRoleList, mListener,SAction);
         }
         else
         {
@@ -116,7 +116,7 @@ public class RCGetRolePanel : UIBoxBase
         }
     }
     #endregion
-    public void setparam(int index, List<int> x_int,IOnGetRewardFinish onFinish=null,System.Action<bool> _saction=null)
+    public void setparam(int index, List<int> roleList,IOnGetRewardFinish onFinish=null,System.Action<bool> _saction=null)
     {
         TimeManager.Instance.GameResume();
         SAction=_saction;
@@ -131,8 +131,8 @@ public class RCGetRolePanel : UIBoxBase
             panelHideTimer.Start();
         }
         GiftIndex = index;
-        x_list = x_int;
-        int _roleID = x_list[0];
+        mRoleList = roleList;
+        int _roleID = mRoleList[0];
         //此处判断进行显示状态
         if (!MonoSingleton<ActivityOnlineCtl>.Instance.pIsGame)
         {
@@ -156,7 +156,7 @@ public class RCGetRolePanel : UIBoxBase
         }
         mNameImg.SetSprit(ObjectLoader.GetSpriteBySpriteHolder(string.Format(GETROLEPATH, "n_" + _roleID)));
         mListener = onFinish;
-        x_list.Remove(_roleID);
+        mRoleList.Remove(_roleID);
     }
 	#region OnUiClickHandler
 
@@ -165,14 +165,14 @@ public class RCGetRolePanel : UIBoxBase
     {
         if (go == mBtnSure.gameObject)
         {
-            if (x_list.Count>0)
+            if (mRoleList.Count>0)
             {
                 if (automaticHideTime != 0)
                 {
                     panelHideTimer = Timer.CreateTimer(automaticHideTime, panelHideAction, null);
                     panelHideTimer.Start();
                 }
-                setparam(GiftIndex, x_list, mListener,SAction);
+                setparam(GiftIndex, mRoleList, mListener,SAction);
             }
             else
             {
