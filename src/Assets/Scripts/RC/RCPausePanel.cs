@@ -40,10 +40,10 @@ public class RCPausePanel : UIBoxBase
         {
             TimeManager.Instance.CancelSlowCrossNormal();
             Hide();
-            RCCloudPanel pSucceedPanel = UIManager.Instance.CreateAndGetUIPage<RCCloudPanel>();
-            if (pSucceedPanel != null)
+            RCCloudPanel pCloudPanel = UIManager.Instance.CreateAndGetUIPage<RCCloudPanel>();
+            if (pCloudPanel != null)
             {
-                pSucceedPanel.Show();
+                pCloudPanel.Show();
             }
             SystemCaller.Instance.FailLevel(RCPlayerData.Instance.pCurSelectLevel.ToString());
             RCPlayerData.Instance.pCurSelectLevel--;
