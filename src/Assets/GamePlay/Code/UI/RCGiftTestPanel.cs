@@ -20,7 +20,7 @@ public class RCGiftTestPanel : UIBoxBase
         GameObject go = null;
         foreach (var item in ConfigDataT<DLGiftData>.dataMap.Keys)
         {
-            go = GameObject.Instantiate(mOriginBtn.gameObject, mOriginBtn.transform.parent) as GameObject;
+            go = GameObject.Instantiate(mOriginBtn.gameObject, mOriginBtn.transform.parent);
             go.name = "Btn" + item;
             UIButton btn = GetElement<UIButton>("Btns/" + go.name);
             btn.Show();
@@ -36,7 +36,7 @@ public class RCGiftTestPanel : UIBoxBase
     void ExtraBtn()
     {
         GameObject go = null;
-        go = GameObject.Instantiate(mOriginBtn.gameObject, mOriginBtn.transform.parent) as GameObject;
+        go = GameObject.Instantiate(mOriginBtn.gameObject, mOriginBtn.transform.parent);
         go.name = "Btn215";
         UIButton btn = GetElement<UIButton>("Btns/" + go.name);
         btn.Show();

@@ -99,7 +99,7 @@ public class UIElement : MonoBehaviour
                 break;
             }
         }
-        GameObject obj = Instantiate(origin, origin.transform.parent) as GameObject;
+        GameObject obj = Instantiate(origin, origin.transform.parent);
         obj.name = elementName;
         T element = obj.GetComponent<T>();
         if (element == null)

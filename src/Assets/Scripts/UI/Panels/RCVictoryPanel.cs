@@ -137,7 +137,7 @@ public class RCVictoryPanel : UIBoxBase
         mDistance.SetText(tempDistance.ToString());
         mCoin.SetText(tempCoin.ToString());
         mDiamond.SetText(tempDiamond.ToString());
-        mGamePanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<RCGamePanel>() as RCGamePanel;
+        mGamePanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<RCGamePanel>();
         if (mGamePanel != null)
         {
             tempCoin = mGamePanel.pCoinCount;
@@ -270,7 +270,7 @@ public class RCVictoryPanel : UIBoxBase
         var tmpDisplayOfficialState = SingletonNoMono<SystemCaller>.Instance.OfficialAccount_Control() >> 1 & 1;
         if (tmpDisplayOfficialState == 1 && RCPlayerData.Instance.WeChatGift == 0)
         {
-            var tmpOfficial = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<XCOfficialPanel>() as XCOfficialPanel;
+            var tmpOfficial = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<XCOfficialPanel>();
             if (tmpOfficial != null)
             {
                 tmpOfficial.Show();

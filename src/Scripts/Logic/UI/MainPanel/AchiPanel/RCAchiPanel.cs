@@ -165,7 +165,7 @@ public class RCAchiPanel : UIBoxBase
         rowBG.SetActive(false);
         for (int i = 0, count = row; i < count ; i++)
         {
-            GameObject go = GameObject.Instantiate(rowBG, rowBG.transform.parent) as GameObject;
+            GameObject go = GameObject.Instantiate(rowBG, rowBG.transform.parent);
             go.SetActive(true);
         }
 

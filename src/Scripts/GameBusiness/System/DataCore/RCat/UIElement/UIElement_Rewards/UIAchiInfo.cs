@@ -303,7 +303,7 @@ public class UIAchiInfo : UIElement
         for (int i = 0, max = ConfigDataT<RCAchieveData>.dataMap[mAchiType].subTaskCount.Count; i < max; i++)
         {
             if(i >= mLayoutList.Count) {
-                itemObj = Instantiate(mOriginObj) as GameObject;
+                itemObj = Instantiate(mOriginObj);
                 itemObj.transform.SetParent(mOriginObj.transform.parent);
                 itemObj.transform.localPosition = Vector3.zero;
                 itemObj.transform.localScale = Vector3.one;
