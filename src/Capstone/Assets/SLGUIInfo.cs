@@ -29,7 +29,7 @@ public class SLGUIInfo : UIElement
 		int roleID = playerData.pInGameModelName;
 
 		SLGBase cSLGBase = playerData.GetSLGBase (roleID);
-		if (cSLGBase.pMood == 0) {
+		if (cSLGBase.pMood == ESLGMood.Happy) {
 			mStatue.SetSprit (ObjectLoader.GetSpriteBySpriteHolder (string.Format (PATH, "Happy")));
 			mText.SetText (ConfigDataT<RCSLGInfoData>.dataMap [roleID].name + ConfigDataT<RCSLGInfoData>.dataMap [roleID].happyContent);
 		} else if (cSLGBase.pMood == ESLGMood.Normal) {
