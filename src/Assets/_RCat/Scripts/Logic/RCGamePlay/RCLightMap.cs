@@ -17,8 +17,7 @@ public class RCLightMap : MonoBehaviour
     private Vector4 StringToVector4(string _pos)
     {
         string[] splitPos = _pos.Split('|');
-        Vector4 pos = new Vector4(float.Parse(splitPos[0]), float.Parse(splitPos[1]), float.Parse(splitPos[2]), float.Parse(splitPos[3]));
-        return pos;
+        return new Vector4(float.Parse(splitPos[0]), float.Parse(splitPos[1]), float.Parse(splitPos[2]), float.Parse(splitPos[3]));
     }
     #endregion
 
