@@ -5,12 +5,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class AreaKTests : GameTest
+public class RunPagesTests : GameTest
 {
     const int SeedForDiamondsOnly = 3;
     readonly List<string> mErrors = new List<string>(), mSdk = new List<string>();
 
-    public AreaKTests()
+    public RunPagesTests()
     {
         Application.logMessageReceived += OnLog;
         Random.InitState(1);

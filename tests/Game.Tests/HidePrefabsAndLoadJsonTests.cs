@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class AreaATests : GameTest
+public class HidePrefabsAndLoadJsonTests : GameTest
 {
     [Fact]
     public void HidePrefabsHidesItsObjectAfterHideTimeAndNotBefore()

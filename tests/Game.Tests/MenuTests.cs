@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class AreaFGTests : GameTest
+public class MenuTests : GameTest
 {
     // No error or exception may show up on a job's path.
     readonly List<string> mErrors = new List<string>();
-    public AreaFGTests() { Application.logMessageReceived += OnLog; }
+    public MenuTests() { Application.logMessageReceived += OnLog; }
     void OnLog(string text, string stack, LogType type) { if (type == LogType.Error || type == LogType.Exception) mErrors.Add(text); }
     public override void Dispose()
     {

@@ -12,7 +12,7 @@ using Xunit;
 
 // Common pages (tip, reward, new cat, gift offers, tweens, timers) and the platform stand-ins (official-account page over
 // real HTTP, billing).
-public class AreaCETests : GameTest
+public class CommonPagesAndPlatformTests : GameTest
 {
     OfficialServer mServer;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class AreaBTests : GameTest
+public class GameStateAndPageTests : GameTest
 {
     [Fact]
     public void StartGoesThroughLoadingIntoTheFirstStateWithItsSceneLoaded()

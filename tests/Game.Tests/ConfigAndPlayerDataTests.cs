@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class AreaDTests : GameTest
+public class ConfigAndPlayerDataTests : GameTest
 {
     [Fact]
     public void ConfigRowsLoadFromTheShippedXml()

@@ -6,11 +6,11 @@ using UnityEngine;
 using Xunit;
 
 // H: the runner; I: roads and sections; J: the AI runner and the intro.
-public class AreaHIJTests : GameTest
+public class RunnerAndRoadTests : GameTest
 {
     readonly List<string> mErrors = new List<string>();
 
-    public AreaHIJTests()
+    public RunnerAndRoadTests()
     {
         Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) mErrors.Add(text); };
     }

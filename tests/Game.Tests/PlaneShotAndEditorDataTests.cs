@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 // L: plane mode, M: shot mode, N: the level editor's data tools.
-public class AreaLMNTests : GameTest
+public class PlaneShotAndEditorDataTests : GameTest
 {
     static List<GameObject> Active(string name)
     {
