@@ -99,7 +99,7 @@ public class CommonPagesAndPlatformTests : GameTest
 
     string TipText() { return Showing("RCTipPanel") ? mHost.FindUI("RCTipPanel/Content/BG/Text").GetComponent<Text>().text : null; }
 
-    // ---- C: tip ----
+    // ---- tip ----
 
     [Fact]
     public void ATipInARunPausesTheGameAndAnswersItsCaller()
@@ -143,7 +143,7 @@ public class CommonPagesAndPlatformTests : GameTest
             }
     }
 
-    // ---- C: reward page, new-cat page, timer ----
+    // ---- reward page, new-cat page, timer ----
 
     [Fact]
     public void TheRewardPageListsTheItemsGivenAndHidesAfterTwoSeconds()
@@ -228,7 +228,7 @@ public class CommonPagesAndPlatformTests : GameTest
         Assert.Equal(1, calls);
     }
 
-    // ---- C: gift offers, billing ----
+    // ---- gift offers, billing ----
 
     [Fact]
     public void TheGiftOfferBeforeAMenuRunShowsItsGiftsAndGivesNothingUnpaid()
@@ -303,7 +303,7 @@ public class CommonPagesAndPlatformTests : GameTest
         Assert.True(answer);
     }
 
-    // ---- E: official-account page ----
+    // ---- official-account page ----
 
     [Fact]
     public void TheOfficialPageShowsTheQrCodeAndGivesTheFollowGiftOnce()

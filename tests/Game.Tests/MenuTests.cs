@@ -7,7 +7,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    // No error or exception may show up on a job's path.
+    // No error or exception may show up in these tests.
     readonly List<string> mErrors = new List<string>();
     public MenuTests() { Application.logMessageReceived += OnLog; }
     void OnLog(string text, string stack, LogType type) { if (type == LogType.Error || type == LogType.Exception) mErrors.Add(text); }
@@ -517,7 +517,7 @@ public class MenuTests : GameTest
         Assert.False(Pd.CanUnlockScene(1));
     }
 
-    // Rules under the jobs.
+    // The rules under the pages.
 
     [Fact]
     public void GuideStepOnTheMenuWhenTheFirstRunEndsWithoutItsSwipeGivesItsGiftOnce()

@@ -7,7 +7,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// L: plane mode, M: shot mode, N: the level editor's data tools.
+// Plane mode, shot mode and the level editor's data tools.
 public class PlaneShotAndEditorDataTests : GameTest
 {
     static List<GameObject> Active(string name)
@@ -35,7 +35,7 @@ public class PlaneShotAndEditorDataTests : GameTest
         mHost.Command("release");
     }
 
-    #region L. Plane mode
+    #region Plane mode
 
     Transform StartPlane()
     {
@@ -137,7 +137,7 @@ public class PlaneShotAndEditorDataTests : GameTest
 
     #endregion
 
-    #region M. Shot mode
+    #region Shot mode
 
     Transform StartShot(string puck)
     {
@@ -251,7 +251,7 @@ public class PlaneShotAndEditorDataTests : GameTest
 
     #endregion
 
-    #region N. Level editor data
+    #region Level editor data
 
     // The level data read from a copy of the shipped Data/Json folder, which the saves rewrite.
     void UseDataCopy()

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// H: the runner; I: roads and sections; J: the AI runner and the intro.
+// The runner, the roads and sections, the AI runner and the intro.
 public class RunnerAndRoadTests : GameTest
 {
     readonly List<string> mErrors = new List<string>();
