@@ -51,7 +51,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (typeof(Transform).IsAssignableFrom(type)) { if (type == typeof(RectTransform)) UpgradeToRect(); return m_Transform; }
-            if (type.IsDefined(typeof(RequireRectTransform), true)) UpgradeToRect();
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) if (r.m_Type0 == typeof(RectTransform)) UpgradeToRect();
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
@@ -109,7 +109,11 @@ namespace UnityEngine
         }
     }
 
-    // Components that need a RectTransform on their object (UI), as Unity's RequireComponent(typeof(RectTransform)).
-    [AttributeUsage(AttributeTargets.Class, Inherited = true)]
-    public sealed class RequireRectTransform : Attribute { }
+    // A component type its object needs. The stand-in acts on RectTransform only: UI components get one on their object.
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
 }

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.EventSystems
 {
-    [RequireRectTransform]
+    [RequireComponent(typeof(RectTransform))]
     public class UIBehaviour : MonoBehaviour { }
 }
 
@@ -51,7 +51,7 @@ namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-    [RequireRectTransform]
+    [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
         public RenderMode renderMode;
