@@ -15,9 +15,8 @@ namespace UnityEngine
             get
             {
                 if (!isActiveAndEnabled) return false;
-                float now = Time.unscaledTime;
                 if (!m_Playing || clip == null) return false;
-                return loop || now - m_Start < Length(clip);
+                return loop || Time.unscaledTime - m_Start < Length(clip);
             }
         }
 

@@ -41,7 +41,7 @@ namespace UnityEngine
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null)
             {
-                Object copy = (Object)original.MemberwiseCloneObject();
+                Object copy = (Object)original.MemberwiseClone();
                 copy.m_Name = original.name + "(Clone)";
                 return copy;
             }
@@ -56,8 +56,6 @@ namespace UnityEngine
             EngineLoop.AddToScene(go);
             return original is Component ? map[original] : go;
         }
-
-        object MemberwiseCloneObject() { return MemberwiseClone(); }
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
