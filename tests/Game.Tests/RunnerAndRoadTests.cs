@@ -5,12 +5,12 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// H: the runner; I: roads and sections; J: the AI runner and the intro.
-public class AreaHIJTests : GameTest
+// The runner, the roads and sections, the AI runner and the intro.
+public class RunnerAndRoadTests : GameTest
 {
     readonly List<string> mErrors = new List<string>();
 
-    public AreaHIJTests()
+    public RunnerAndRoadTests()
     {
         Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) mErrors.Add(text); };
     }
