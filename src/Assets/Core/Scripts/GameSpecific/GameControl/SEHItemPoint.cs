@@ -6,7 +6,7 @@ public class SEHItemPoint : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		
 		//层级和猫与老鼠 ai
-		if (other.transform.gameObject.layer == 21 && SEHCharacterManager.Instance.pLstAIPlayer.Count > 0) {
+		if (other.transform.gameObject.layer == (int)ELayers.AIPlayer && SEHCharacterManager.Instance.pLstAIPlayer.Count > 0) {
 			SEHCharacterLogic tempAI = SEHCharacterManager.Instance.pLstAIPlayer[0].pCharacterLogic;
 			switch(mEAiPointDir) {
 			case EAiPointDir.Up:

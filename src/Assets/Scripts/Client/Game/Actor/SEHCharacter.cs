@@ -146,10 +146,10 @@ public class SEHCharacter : MonoBehaviour
             m_RSideTriggerObj.SetActive(false);
             m_StrikeAITriggerObj.SetActive(false);
 
-            gameObject.layer = 21;
-            mModelObj.layer = 21;
-            m_WaterTriggerObj.layer = 21;
-            mModelObj.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = 21;
+            gameObject.layer = (int)ELayers.AIPlayer;
+            mModelObj.layer = (int)ELayers.AIPlayer;
+            m_WaterTriggerObj.layer = (int)ELayers.AIPlayer;
+            mModelObj.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = (int)ELayers.AIPlayer;
         }
         else
         {
@@ -284,7 +284,7 @@ public class SEHCharacter : MonoBehaviour
         if (m_SuperSprintTriggerObj == null)
         {
             m_SuperSprintTriggerObj = new GameObject("SuperSprintTrigger");
-            m_SuperSprintTriggerObj.layer = 12;
+            m_SuperSprintTriggerObj.layer = (int)ELayers.Player;
             m_SuperSprintTriggerObj.transform.parent = this.transform;
             m_SuperSprintTriggerObj.transform.localPosition = new Vector3(0, 3.7f, 0.4f);
             m_SuperSprintTriggerObj.AddComponent<FrontTrigger>();

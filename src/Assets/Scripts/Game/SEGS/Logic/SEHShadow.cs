@@ -24,7 +24,7 @@ public class SEHShadow : MonoBehaviour
         for (int i = 0; i < rayHits.Length; i++)
         {
             //点击到Road层(道路层) Magma1层(第一个碰撞块层) Magma2层(第二个碰撞块层)
-            if (rayHits[i].transform.gameObject.layer == 13 || rayHits[i].transform.gameObject.layer == 18 || rayHits[i].transform.gameObject.layer == 22)
+            if (rayHits[i].transform.gameObject.layer == (int)ELayerMask.Ground || rayHits[i].transform.gameObject.layer == (int)ELayerMask.Obstacle || rayHits[i].transform.gameObject.layer == (int)ELayers.Magma)
             {
                 rayClickVirticalDis.Add(rayHits[i].point.y);
             }

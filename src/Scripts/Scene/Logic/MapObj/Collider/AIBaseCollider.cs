@@ -4,7 +4,7 @@ public class AIBaseCollider : BaseCollider
 {
     void OnTriggerEnter(Collider other)
     {
-        if (other.transform.gameObject.layer == 21)
+        if (other.transform.gameObject.layer == (int)ELayers.AIPlayer)
         {
             // AI进行操作之前只存在一个AI
             // 玩家吃到金币吸引到AI处

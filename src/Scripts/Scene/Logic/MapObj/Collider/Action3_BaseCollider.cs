@@ -11,7 +11,7 @@ public class Action3_BaseCollider : ActionBaseCollider {
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 12)
+        if (other.gameObject.layer == (int)ELayers.Player)
         {
 
 

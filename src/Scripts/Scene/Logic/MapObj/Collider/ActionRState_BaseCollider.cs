@@ -12,7 +12,7 @@ public class ActionRState_BaseCollider : BaseCollider
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 12)
+        if (other.gameObject.layer == (int)ELayers.Player)
         {
             switch (type)
             {

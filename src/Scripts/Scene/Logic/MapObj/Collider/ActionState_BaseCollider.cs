@@ -36,7 +36,7 @@ public class ActionState_BaseCollider : BaseCollider {
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 12)
+        if (other.gameObject.layer == (int)ELayers.Player)
         {
             ColliderAni.Play(ActionName);
             SetCollider(false);

@@ -6,7 +6,7 @@ public class AiSimplenessCollider : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.transform.gameObject.layer == 12)
+        if (other.transform.gameObject.layer == (int)ELayers.Player)
         {
             if (mAiSimplenessLogic == null)
             {

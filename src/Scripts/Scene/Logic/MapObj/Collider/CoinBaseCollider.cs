@@ -5,7 +5,7 @@ public class CoinBaseCollider : BaseCollider
 {
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 12 && goTf_PParent.gameObject.activeSelf)
+        if (other.gameObject.layer == (int)ELayers.Player && goTf_PParent.gameObject.activeSelf)
         {
             SEHCharacterLogic logic = SEHCharacterManager.Instance.pPlayer.pCharacterLogic;
             SceneSectionManager.Instance.pPickCoin += logic.pIsDoubleCoin ? 2 : 1;

@@ -5,7 +5,7 @@ public class RandomPropBaseCollider : BaseCollider
 {
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 12)
+        if (other.gameObject.layer == (int)ELayers.Player)
         {
             SceneSectionManager.Instance.RandomPropFunc(TypeData);
             Recycle();

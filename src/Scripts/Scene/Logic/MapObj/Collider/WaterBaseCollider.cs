@@ -6,7 +6,7 @@ public class WaterBaseCollider : BaseCollider
 {
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 12)
+        if (other.gameObject.layer == (int)ELayers.Player)
         {
             positon_list = new List<Vector3>();
             foreach (Transform point in goTf_PParent.GetChild(0).Find("RebornPoint"))

@@ -7,7 +7,7 @@ public class FrontTrigger : MonoBehaviour {
 		}
 		
 		//保险
-		if (other.gameObject.layer == 18 && !SEHCharacterManager.Instance.pPlayer.pCharacterLogic.IsPlayerDie()) {
+		if (other.gameObject.layer == (int)ELayers.Ignore && !SEHCharacterManager.Instance.pPlayer.pCharacterLogic.IsPlayerDie()) {
 			Die(other);
 		}
 	}
