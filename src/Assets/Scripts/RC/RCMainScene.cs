@@ -59,7 +59,7 @@ public class RCMainScene : UIBoxBase
             }
             Ray ray = mCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
-            if (Physics.Raycast(ray, out hit, 100, 1 << 12))
+            if (Physics.Raycast(ray, out hit, 100, 1 << (int)ELayers.Player))
             {
                 TouchRole(hit);
             }
