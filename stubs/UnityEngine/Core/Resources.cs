@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Resources.Load from the game's Assets/Resources folder.
-// A view (.prefab, text format in DESIGN.md) becomes a GameObject template that is not in the scene; a .mat file a
+// A view (.prefab, text format in ViewLoader.cs) becomes a GameObject template that is not in the scene; a .mat file a
 // Material and a .renderTexture file a RenderTexture (blank placeholders).
 using System;
 using System.Collections.Generic;
