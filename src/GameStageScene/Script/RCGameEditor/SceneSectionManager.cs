@@ -845,8 +845,7 @@ public class SectionData
     /// <returns>剧本路线列表</returns>
     public List<string> GetLevelListScene(string str)
     {
-        List<string> list = new List<string>(GameEditorData.GetGrammar(str));
-        return list;
+        return new List<string>(GameEditorData.GetGrammar(str));
     }
 
     /// <summary>
