@@ -200,9 +200,7 @@ public class RCTaskPanel : UIBoxBase
 
     private List<string> GetLevelListScene(string str)
     {
-        List<string> levelList = new List<string>(GameEditorData.GetGrammar(str));
-
-        return levelList;
+        return new List<string>(GameEditorData.GetGrammar(str));
     }
     private void DisplayAni()
     {
