@@ -517,7 +517,7 @@ public class MenuTests : GameTest
         Assert.False(Pd.CanUnlockScene(1));
     }
 
-    // The rules under the pages.
+    // Edge cases of the pages' rules: the guide, the current cat, sign-in days, the achievement grid, moods.
 
     [Fact]
     public void GuideStepOnTheMenuWhenTheFirstRunEndsWithoutItsSwipeGivesItsGiftOnce()
